@@ -17,6 +17,7 @@ namespace DrariMex.GalmeLio.PHOCUS
     using System.IO;
     using System.Linq;
     using System.Threading;
+    using Exception = System.Exception;
 
     public class PhocusVectorDataSetLoader : IVectorDataSetLoader
     {

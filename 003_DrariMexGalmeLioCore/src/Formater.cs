@@ -210,7 +210,7 @@ namespace DrariMex.GalmeLio.Core
                     return new Color(r, g, b, a);
                 }
             }
-            catch (Exception)
+            catch (System.Exception)
             {
             }
             return defaultValue;
