@@ -17,7 +17,7 @@ using Forms = System.Windows.Forms;
 using DrariMex.GalmeLio.Core;
 using DrariMex.GalmeLio.Data;
 using DrariMex.GalmeLio.KML;
-using DrariMex.GalmeLio.UI.KML;
+using Exception = System.Exception; using Point = DrariMex.GalmeLio.Data.Point; using Region = DrariMex.GalmeLio.KML.Region; using Icon = DrariMex.GalmeLio.KML.Icon;
 
 namespace DrariMex.GalmeLio.KMLCreator
 {
@@ -165,7 +165,7 @@ namespace DrariMex.GalmeLio.KMLCreator
             Folder imageFolder = new Folder();
             CreateFeatureProperties(context, imageFolder, feature.Attributes);
             Style feature_hide_children = new Style();
-            feature_hide_children.ListStyle = new ListStyle(ListItemType.checkHideChildren);
+            feature_hide_children.ListStyle = new ListStyle(ListItemType.CheckHideChildren);
             imageFolder.StyleSelector = feature_hide_children;
             context.AddToFolder(folder, imageFolder);
 

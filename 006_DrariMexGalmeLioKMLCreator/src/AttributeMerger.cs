@@ -15,8 +15,6 @@ using System.Collections.Generic;
 using DrariMex.GalmeLio.Core;
 using DrariMex.GalmeLio.Data;
 using DrariMex.GalmeLio.KML;
-using DrariMex.GalmeLio.UI.KML;
-using DrariMex.GalmeLio.UI.Core2;
 
 namespace DrariMex.GalmeLio.KMLCreator
 {

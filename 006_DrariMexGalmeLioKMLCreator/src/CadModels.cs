@@ -19,6 +19,7 @@ using DrariMex.GalmeLio.Data;
 using DrariMex.GalmeLio.KML;
 using DrariMex.GalmeLio.LDX;
 using DrariMex.GalmeLio.KML.Collada;
+using Exception = System.Exception; using Model = DrariMex.GalmeLio.KML.Collada.Model;
 
 namespace DrariMex.GalmeLio.KMLCreator
 {

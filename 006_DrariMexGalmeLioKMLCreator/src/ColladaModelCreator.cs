@@ -166,7 +166,7 @@ namespace DrariMex.GalmeLio.KMLCreator
 
                 // Clamped models ignore the origin altitude; absolute mode uses the Z that the
                 // WGS84 transform produced.
-                model.AltitudeMode = ( dropOnTerrain ? DrariMex.GalmeLio.KML.AltitudeMode.ClampToGround : DrariMex.GalmeLio.KML.AltitudeMode.AbsoluteAltitude);
+                model.AltitudeMode = ( dropOnTerrain ? DrariMex.GalmeLio.KML.AltitudeMode.ClampToGround : DrariMex.GalmeLio.KML.AltitudeMode.Absolute);
 
                 Placemark placemark = new Placemark();
                 placemark.Geometry = model;

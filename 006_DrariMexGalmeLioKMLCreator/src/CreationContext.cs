@@ -13,6 +13,7 @@ using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
 using DrariMex.GalmeLio.KML;
 using DrariMex.GalmeLio.KML.Collada;
+using Model = DrariMex.GalmeLio.KML.Collada.Model; using DateTime = System.DateTime;
 using System.Threading;
 
 namespace DrariMex.GalmeLio.KMLCreator
@@ -347,7 +348,7 @@ namespace DrariMex.GalmeLio.KMLCreator
                         Style style = new Style();
                         // Angle brackets give a checkOffOnly list style and a leading star gives a
                         // check style; when both are present, checkOffOnly wins.
-                        style.ListStyle = new ListStyle(isPlainList ? ListItemType.checkOffOnly : ListItemType.check);
+                        style.ListStyle = new ListStyle(isPlainList ? ListItemType.CheckOffOnly : ListItemType.Check);
                         child.StyleSelector = style;
                     }
                     root.Features.Add(child);

@@ -15,6 +15,7 @@ using System.Drawing;
 using System.ComponentModel;
 using DrariMex.GalmeLio.Core;
 using DrariMex.GalmeLio.KML;
+using Exception = System.Exception;
 using System.IO;
 using System.Xml.Serialization;
 using System.Net;
@@ -554,12 +555,12 @@ namespace DrariMex.GalmeLio.KMLCreator
             foreach(string attribute in usedAttributes)
             {
                 ATTRIBUTE_VALIDATION attValidation = layer.ValidateAttributeInAttrTable(attribute);
-                if ( attValidation == ATTRIBUTE_VALIDATION.NOT_VALID)
+                if ( attValidation == ATTRIBUTE_VALIDATION.MISSED)
                 {
                     context.Log(MSGTYPE.WARNING, "Used [{0}] Attribute [{1}] is no valid Attribute.", attributeName, attribute);
                     bValid = false;
                 }
-                else if (attValidation == ATTRIBUTE_VALIDATION.IS_NULL_IN_SOME_FEATURE)
+                else if (attValidation == ATTRIBUTE_VALIDATION.INCOMPLETE)
                 {
                     context.Log(MSGTYPE.WARNING, "Used [{0}] Attribute [{1}] is not defined for all features.", attributeName, attribute);
                     bValid = false;

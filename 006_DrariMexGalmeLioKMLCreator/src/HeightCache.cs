@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.IO;
 
 using DrariMex.GalmeLio.Core;
+using Exception = System.Exception;
 
 namespace DrariMex.GalmeLio.KMLCreator
 {

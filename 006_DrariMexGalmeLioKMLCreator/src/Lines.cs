@@ -256,7 +256,7 @@ namespace DrariMex.GalmeLio.KMLCreator {
                             lineStringKML.Coordinates.Add(new DrariMex.GalmeLio.KML.Coordinates(v.X, v.Y, Math.Max(height, 0.0)));
                         }
                         
-                        lineStringKML.AltitudeMode = IsAbsoluteHeight ? DrariMex.GalmeLio.KML.AltitudeMode.absolute : DrariMex.GalmeLio.KML.AltitudeMode.relativeToGround;
+                        lineStringKML.AltitudeMode = IsAbsoluteHeight ? DrariMex.GalmeLio.KML.AltitudeMode.Absolute : DrariMex.GalmeLio.KML.AltitudeMode.RelativeToGround;
                         
                         // Extrusion is read per feature, so it is not part of the grouping key;
                         // lines in one placemark can differ in extrusion.
@@ -313,7 +313,7 @@ namespace DrariMex.GalmeLio.KMLCreator {
 
             DrariMex.GalmeLio.KML.PolyStyle polyStyle = new PolyStyle();
             polyStyle.Color = new DrariMex.GalmeLio.KML.Color(colorfill.Red, colorfill.Green, colorfill.Blue, colorfill.Alpha);
-            polyStyle.ColorMode = feature.Attributes.FormatAsBool(this.FormatFillColorAsRandom, false) ? ColorMode.random : ColorMode.normal;
+            polyStyle.ColorMode = feature.Attributes.FormatAsBool(this.FormatFillColorAsRandom, false) ? ColorMode.Random : ColorMode.Normal;
             // Fill is always switched on; only the outline depends on a setting.
             polyStyle.Fill = true;
             polyStyle.Outline = feature.Attributes.FormatAsBool(this.FormatOutline, true);
@@ -325,7 +325,7 @@ namespace DrariMex.GalmeLio.KMLCreator {
             // settings have no visible effect, although they still split the grouping key.
             if (polyStyle.Outline) {
                 style.LineStyle = new LineStyle(new DrariMex.GalmeLio.KML.Color(color.Red, color.Green, color.Blue, color.Alpha), width);
-                style.LineStyle.ColorMode = feature.Attributes.FormatAsBool(this.FormatLineColorAsRandom, false) ? ColorMode.random : ColorMode.normal;
+                style.LineStyle.ColorMode = feature.Attributes.FormatAsBool(this.FormatLineColorAsRandom, false) ? ColorMode.Random : ColorMode.Normal;
             }
 
             Placemark pm = new Placemark();

@@ -14,6 +14,7 @@ using System.ComponentModel;
 using DrariMex.GalmeLio.Core;
 using System.Xml;
 using ICSharpCode.SharpZipLib.Zip;
+using Exception = System.Exception; using DateTime = System.DateTime;
 using System.IO;
 using System.Net;
 using System.Globalization;

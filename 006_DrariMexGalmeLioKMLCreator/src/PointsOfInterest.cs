@@ -207,10 +207,10 @@ namespace DrariMex.GalmeLio.KMLCreator
                                                                                                 p.Coordinates.Y,
                                                                                                 height),
                                                                             AltitudeMode = (IsAbsoluteHeight)
-                                                                                               ? AltitudeMode.absolute
+                                                                                               ? AltitudeMode.Absolute
                                                                                                :
                                                                                                    AltitudeMode.
-                                                                                                   relativeToGround,
+                                                                                                   RelativeToGround,
                                                                             Extrude =
                                                                                 feature.Attributes.FormatAsBool(
                                                                                     FormatExtrude, true)

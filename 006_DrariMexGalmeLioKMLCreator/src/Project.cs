@@ -17,6 +17,7 @@ using System.Drawing;
 using DrariMex.GalmeLio.Core;
 using DrariMex.GalmeLio.Data;
 using DrariMex.GalmeLio.KML;
+using Feature = DrariMex.GalmeLio.KML.Feature; using DateTime = System.DateTime;
 
 namespace DrariMex.GalmeLio.KMLCreator
 {

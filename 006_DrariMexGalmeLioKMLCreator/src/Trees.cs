@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using DrariMex.GalmeLio.Core;
 using DrariMex.GalmeLio.Data;
 using DrariMex.GalmeLio.KML;
+using Exception = System.Exception;
 
 namespace DrariMex.GalmeLio.KMLCreator
 {
@@ -373,7 +374,7 @@ namespace DrariMex.GalmeLio.KMLCreator
 								
 								KML.Point kmlPoint = new KML.Point();
 								kmlPoint.Coordinates = new KML.Coordinates(poiTemp.Coordinates.X, poiTemp.Coordinates.Y, height);
-								kmlPoint.AltitudeMode = AltitudeMode.relativeToGround;
+								kmlPoint.AltitudeMode = AltitudeMode.RelativeToGround;
 								// Extrude draws a line from the icon down to the ground; the zero
 								// line width below styles that line.
 								kmlPoint.Extrude = true;
@@ -456,7 +457,7 @@ namespace DrariMex.GalmeLio.KMLCreator
 
 					KML.Style folderStyle = new KML.Style();
 					KML.ListStyle listStyle = new KML.ListStyle();
-					listStyle.ListItemType = ListItemType.checkHideChildren;
+					listStyle.ListItemType = ListItemType.CheckHideChildren;
 					folderStyle.ListStyle = listStyle;
 					folder.StyleSelector = folderStyle;
 

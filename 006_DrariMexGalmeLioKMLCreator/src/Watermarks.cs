@@ -17,8 +17,7 @@ using Forms = System.Windows.Forms;
 using DrariMex.GalmeLio.Core;
 using DrariMex.GalmeLio.Data;
 using DrariMex.GalmeLio.KML;
-using DrariMex.GalmeLio.UI.KML;
-using DrariMex.GalmeLio.UI.Core2;
+using Icon = DrariMex.GalmeLio.KML.Icon;
 
 namespace DrariMex.GalmeLio.KMLCreator
 {
@@ -182,12 +181,12 @@ namespace DrariMex.GalmeLio.KMLCreator
                         // A value up to 1, including 0 and negative values, is read as a fraction
                         // and anything above 1 as pixels. For example, 0.5 means half, 1 means the
                         // full extent and 120 means 120 pixels.
-                        UnitsType uiSizeX = dSizeX <= 1 ? UnitsType.fraction : UnitsType.pixels;
-                        UnitsType uiSizeY = dSizeY <= 1 ? UnitsType.fraction : UnitsType.pixels;
-                        UnitsType uiPosX = dScreenPosX <= 1 ? UnitsType.fraction : UnitsType.pixels;
-                        UnitsType uiPosY = dScreenPosY <= 1 ? UnitsType.fraction : UnitsType.pixels;
-                        UnitsType uiAnchorX = dImageAnchorX <= 1 ? UnitsType.fraction : UnitsType.pixels;
-                        UnitsType uiAnchorY = dImageAnchorY <= 1 ? UnitsType.fraction : UnitsType.pixels;
+                        UnitsType uiSizeX = dSizeX <= 1 ? UnitsType.Fraction : UnitsType.Pixels;
+                        UnitsType uiSizeY = dSizeY <= 1 ? UnitsType.Fraction : UnitsType.Pixels;
+                        UnitsType uiPosX = dScreenPosX <= 1 ? UnitsType.Fraction : UnitsType.Pixels;
+                        UnitsType uiPosY = dScreenPosY <= 1 ? UnitsType.Fraction : UnitsType.Pixels;
+                        UnitsType uiAnchorX = dImageAnchorX <= 1 ? UnitsType.Fraction : UnitsType.Pixels;
+                        UnitsType uiAnchorY = dImageAnchorY <= 1 ? UnitsType.Fraction : UnitsType.Pixels;
 
                         ScreenOverlay screenOverlay = new ScreenOverlay();
                         CreateFeatureProperties(context, screenOverlay, feature.Attributes);                                               
