@@ -9,11 +9,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Runtime.InteropServices;
+using System.IO.Pipes;
 
 using DrariMex.GalmeLio.Core;
 using DrariMex.GalmeLio.Data;
-using Microsoft.Win32.SafeHandles;
 
 using DrariMex.GalmeLio.KMLCreator;
 
@@ -22,8 +21,6 @@ namespace DrariMex.GalmeLio.KMLCreator
     public class HeightExtractor
     {
         private const int BUFFER_SIZE = 4096;
-
-        private const uint PIPE_ACCESS_DUPLEX = 3;
 
         /// <summary>
         /// Area sent to the helper at Init, converted to WGS84 corner points.
@@ -34,11 +31,6 @@ namespace DrariMex.GalmeLio.KMLCreator
 
         private HeightCache m_heightCache;
 
-        [DllImport("kernel32.dll")]
-        private static extern SafeFileHandle CreateNamedPipe(String pipeName, uint dwOpenMode, uint dwPipeMode, uint nMaxInstances, uint nOutBufferSize, uint nInBufferSize, uint nDefaultTimeOut, IntPtr lpSecurityAttributes);
-
-        [DllImport("kernel32.dll", SetLastError = true)]
-        private static extern int ConnectNamedPipe(SafeFileHandle hNamedPipe, IntPtr lpOverlapped);
         private BinaryReader m_pipeReader;
         private BinaryWriter m_pipeWriter;
 
@@ -60,25 +52,15 @@ namespace DrariMex.GalmeLio.KMLCreator
         private void Init()
         {
             // The GUID gives each extractor its own pipe.
-            string pipeName = "\\\\.\\pipe\\GEWrapperPipe-" + Guid.NewGuid().ToString();
-            SafeFileHandle handle = CreateNamedPipe(pipeName, PIPE_ACCESS_DUPLEX, 0, 255, BUFFER_SIZE, BUFFER_SIZE, 0, IntPtr.Zero);
-            if (handle.IsInvalid)
-            {
-                throw new ApplicationException("Failed to create named pipe");
-            }
+            string pipeName = "GEWrapperPipe-" + Guid.NewGuid().ToString();
+            NamedPipeServerStream pipeStream = new NamedPipeServerStream(pipeName, PipeDirection.InOut, 1, PipeTransmissionMode.Byte, PipeOptions.None, BUFFER_SIZE, BUFFER_SIZE);
 
             string geDir = Path.GetDirectoryName(System.Environment.GetCommandLineArgs()[0]);
             // The helper is started from the running executable's directory with the quoted pipe
-            // name as its argument; ConnectNamedPipe then blocks until it connects, and a failed
-            // connect is accepted only when the last error is 535.
+            // name as its argument; WaitForConnection then blocks until it connects.
             Process.Start(Path.Combine(geDir, "GEWrapper.exe"), "\"" + pipeName + "\"");
 
-            if (ConnectNamedPipe(handle, IntPtr.Zero) == 0 && Marshal.GetLastWin32Error() != 535)
-            {
-                throw new ApplicationException("Failed to connect to named pipe");
-            }
-
-            FileStream pipeStream = new FileStream(handle, FileAccess.ReadWrite, BUFFER_SIZE, false);
+            pipeStream.WaitForConnection();
             m_pipeReader = new BinaryReader(pipeStream);
             m_pipeWriter = new BinaryWriter(pipeStream);
 

@@ -1,5 +1,5 @@
 /*
- * Runs a request loop over a named pipe whose path is the first argument: each request is a
+ * Runs a request loop over a named pipe whose name is the first argument: each request is a
  * one-byte command followed by any double arguments, and each reply is either a zero byte or one
  * or more doubles. Init stores a bounding box, starts the Earth COM application, waits for it to
  * initialise and go online, then frames the box. SetView moves the camera farther back, step by
@@ -9,9 +9,8 @@
  */
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
+using System.IO.Pipes;
 using System.Threading;
-using Microsoft.Win32.SafeHandles;
 using EARTHLib;
 
 namespace GEWrapper
@@ -30,17 +29,6 @@ namespace GEWrapper
             GetAltitude = 3
         };
 
-        private static class NativeFileAccess
-        {
-            public const uint GENERIC_READ = 0x80000000;
-            public const uint GENERIC_WRITE = 0x40000000;
-        }
-
-        private static class NativeFileMode
-        {
-            public const uint OPEN = 3;
-        }
-
         /// <summary>
         /// Each wait loop polls at most 10000 times at 10 ms apart, which bounds a single wait at
         /// about 100 seconds.
@@ -48,7 +36,6 @@ namespace GEWrapper
         private const int MAX_WAIT_LOOPS = 10000;
         private const int WAIT_MS = 10;
         private const double TELEPORT_SPEED = 10.0;
-        private const int fileBufferingSize = 4096;
 
         private static IApplicationGE m_geApp;
         private static double m_minX;
@@ -56,22 +43,14 @@ namespace GEWrapper
         private static double m_maxX;
         private static double m_maxY;
 
-        [DllImport("kernel32.dll", EntryPoint = "CreateFile")]
-        private static extern SafeFileHandle CreateFile(string pipeName, uint dwDesiredAccess, uint dwShareMode, IntPtr lpSecurityAttributes, uint dwCreationDisposition, uint dwFlagsAndAttributes, IntPtr hTemplate);
-
         static void Main(string[] args)
         {
             try
             {
-                // Opens the client end of a pipe that already exists, for reading and writing with
-                // no sharing, so args[0] must be the full pipe path.
-                SafeFileHandle safePipeHandle = CreateFile(args[0], NativeFileAccess.GENERIC_READ | NativeFileAccess.GENERIC_WRITE, 0, IntPtr.Zero, NativeFileMode.OPEN, 0, IntPtr.Zero);
-                if ((safePipeHandle).IsInvalid)
-                {
-                    throw new ApplicationException("Failed to open named pipe");
-                }
-
-                FileStream fileStream = new FileStream(safePipeHandle, FileAccess.ReadWrite, fileBufferingSize, isAsync: false);
+                // Opens the client end of a pipe that already exists, for reading and writing, so
+                // args[0] must be the short pipe name the host created.
+                NamedPipeClientStream fileStream = new NamedPipeClientStream(".", args[0], PipeDirection.InOut);
+                fileStream.Connect();
                 BinaryReader reader = new BinaryReader((Stream)fileStream);
                 BinaryWriter writer = new BinaryWriter((Stream)fileStream);
                 while (true)
