@@ -14,24 +14,17 @@ namespace DrariMex.GalmeLio.KML
     {
         public LatLonAltBox() {}
 
-        /// <summary>
-        /// A null box (006/AerialImages.cs passes one when an image gave no tile) leaves every edge
-        /// at 0.
-        /// </summary>
         public
         LatLonAltBox(
             BoundingBox bbox
             )
         {
-            if (bbox != null)
-            {
-                m_west = bbox.Minimum.X;
-                m_east = bbox.Maximum.X;
-                m_south = bbox.Minimum.Y;
-                m_north = bbox.Maximum.Y;
-                m_minAltitude = bbox.Minimum.Z;
-                m_maxAltitude = bbox.Maximum.Z;
-            }
+            m_west = bbox.Minimum.X;
+            m_east = bbox.Maximum.X;
+            m_south = bbox.Minimum.Y;
+            m_north = bbox.Maximum.Y;
+            m_minAltitude = bbox.Minimum.Z;
+            m_maxAltitude = bbox.Maximum.Z;
         }
 
         //------------------------------------------------------
