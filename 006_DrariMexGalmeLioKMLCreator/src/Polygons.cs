@@ -331,7 +331,7 @@ namespace DrariMex.GalmeLio.KMLCreator
 							// ConvertRing assigns the simplified vertices back onto the ring it is
 							// given, so the feature's own geometry is altered by this conversion.
 							poly.OuterBoundary = ConvertRing(feature, polyg.ExteriorRing, wgs84Transform);
-							foreach (ILineString ring in polyg.InteriorRings)
+							foreach (ILineString ring in polyg.InteriorRings ?? new ILineString[0])
 								poly.InnerBoundaries.Add(ConvertRing(feature, ring, wgs84Transform));
 
 							// Extrusion falls back to true when FormatExtrude yields no value.
