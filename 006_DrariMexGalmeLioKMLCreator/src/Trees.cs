@@ -357,7 +357,9 @@ namespace DrariMex.GalmeLio.KMLCreator
 							{
 								// create placemark for the poi in the POI folder
 								lookupName = FormatFolder + "~Mod";
-								double height = feature.Attributes.FormatAsDouble(FormatHeight, point.Coordinates.Z) * HeightScale;
+								// A multipoint feature gets one placemark, at its first point.
+								IPoint poiPoint = point != null ? point : multipoint.MultiPoints[0];
+								double height = feature.Attributes.FormatAsDouble(FormatHeight, poiPoint.Coordinates.Z) * HeightScale;
 								// The continue also keeps the feature out of treeGroups, so no
 								// billboard is built for it.
 								if (height < 0)
@@ -369,7 +371,7 @@ namespace DrariMex.GalmeLio.KMLCreator
 								// Only X and Y of the WGS84-transformed position are used; the
 								// altitude comes from the computed height relative to ground.
 								IPoint poiTemp = new Data.Point();
-								poiTemp.Coordinates = point.Coordinates;
+								poiTemp.Coordinates = poiPoint.Coordinates;
 								poiTemp.Transform(wgs84Transform);
 								
 								KML.Point kmlPoint = new KML.Point();
