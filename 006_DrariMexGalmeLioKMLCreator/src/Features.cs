@@ -367,8 +367,7 @@ namespace DrariMex.GalmeLio.KMLCreator
                 {
                     ILayer layer = DataSet.Layers[i];
                     // Watermarks and NetworkLinks are merged and created without a coordinate
-                    // transformation (null transform). They still pass through the
-                    // spatial-reference check below.
+                    // transformation (null transform) and skip the spatial-reference block below.
                     if (this is Watermarks || this is NetworkLinks)
                     {
                         foreach (AttributeMerger atrMerger in AttributeMergers)
@@ -376,6 +375,7 @@ namespace DrariMex.GalmeLio.KMLCreator
                             atrMerger.Merge(context, layer);
                         }
                         CreateData(context, layer, null);
+                        continue;
                     }
                     else if (this is Geometries)
                     {

@@ -128,8 +128,8 @@ namespace DrariMex.GalmeLio.KMLCreator {
         }
 
         /// <summary>
-        /// Works feature by feature. For non-CSV data every selected feature links to the same data
-        /// URL, so each one reloads and re-analyzes that file.
+        /// Works feature by feature. For a file or URL every selected feature links to the same data
+        /// URL, so each one reloads and re-analyzes that file; a directory gives each its File.
         /// </summary>
         protected override void CreateData(CreationContext context, ILayer layer, ISpatialReferenceTransformation transform) {
             context.Log(MSGTYPE.INFO, "Analysing features: {0}", layer.Features.Length);
@@ -175,6 +175,9 @@ namespace DrariMex.GalmeLio.KMLCreator {
                         }
                         else if (DataUrl.ToLower().StartsWith("http") || new FileInfo(DataUrl).Extension.EndsWith(".kml") || new FileInfo(DataUrl).Extension.EndsWith(".kmz")) {
                             path = DataUrl;
+                        }
+                        else if (Directory.Exists(DataUrl)) {
+                            path = DataUrl + "/" + feature.Attributes["File"];
                         }
                             
                         // Only an http prefix, checked case-insensitively, marks a web resource.
