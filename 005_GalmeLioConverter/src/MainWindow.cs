@@ -20,6 +20,7 @@ namespace GalmeLioConverter
     using System.Collections.Generic;
     using DrariMex.GalmeLio.KMLCreator;
     using DrariMex.GalmeLio.Core;
+    using Exception = System.Exception;
 
 	public partial class MainWindow : System.Windows.Forms.Form
 	{
@@ -1500,7 +1501,7 @@ namespace GalmeLioConverter
             if (node.Nodes.Count == 1) { this.treeViewProject.SelectedNode = node.Nodes[0]; return; }            
             
             // Set predecing node
-            if (position == 0) { this.treeViewProject.SelectedNode = node.Nodes[position + 1]; return; }
+            if (position == 0) { this.treeViewProject.SelectedNode = node.Nodes[position]; return; }
             // Example: deleting the set at position 2 from [a, b, c, d] leaves [a, b, d], and
             // Nodes[1] selects b, the node that came before it.
             this.treeViewProject.SelectedNode = node.Nodes[position - 1];

@@ -3,9 +3,7 @@
  * puts the project into the shared property grid, so edits there change the project itself.
  */
 using System.Windows.Forms;
-using DrariMex.GalmeLio.Base;
 using DrariMex.GalmeLio.KMLCreator;
-using DrariMex.GalmeLio.Math;
 
 namespace GalmeLioConverter
 {
