@@ -105,5 +105,34 @@ namespace Tests
 
             Assert.Throws<GeoImageNotGeoreferencedException>(() => GeoImageLoaderRegistry.Load(plain, null));
         }
+
+        [Fact]
+        public void FolderOfImagesIsOneMultiSourceImage()
+        {
+            string dir = TestUtil.NewDir();
+            int i = 0;
+            foreach (Color color in new[] { Color.Red, Color.Blue })
+            {
+                using (Bitmap bmp = new Bitmap(4, 4))
+                {
+                    using (Graphics g = Graphics.FromImage(bmp))
+                        g.Clear(color);
+                    bmp.Save(Path.Combine(dir, i + ".png"), ImageFormat.Png);
+                }
+                File.WriteAllText(Path.Combine(dir, i + ".pgw"), "10\n0\n0\n-10\n" + (5 + 40 * i++) + "\n35\n");
+            }
+            new GDALGeoImageLoader();
+            IGeoImage image = GeoImageLoaderRegistry.Load(dir, null);
+            Assert.IsType<MultiSourceGeoImage>(image);
+            Assert.Equal(8, image.PixelsX);
+            Bitmap tile = (Bitmap)image.GetTile(image.BoundingBox, 8, 4).Image;
+            Assert.Equal(Color.Red.ToArgb(), tile.GetPixel(1, 1).ToArgb());
+            Assert.Equal(Color.Blue.ToArgb(), tile.GetPixel(6, 2).ToArgb());
+
+            // a third image with another cell size: no composite
+            File.Copy(Path.Combine(dir, "0.png"), Path.Combine(dir, "2.png"));
+            File.WriteAllText(Path.Combine(dir, "2.pgw"), "5\n0\n0\n-5\n0\n0\n");
+            Assert.Null(GeoImageLoaderRegistry.Load(dir, null));
+        }
     }
 }
