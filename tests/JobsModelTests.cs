@@ -196,22 +196,13 @@ namespace Tests
             Assert.Equal("57", dae.SelectSingleNode("//c:geometry//c:accessor", ns).Attributes["count"].Value);
         }
 
-        static string Surface(string posList)
-        {
-            return "<gml:surfaceMember><gml:Polygon><gml:exterior><gml:LinearRing><gml:posList>" + posList +
-                "</gml:posList></gml:LinearRing></gml:exterior></gml:Polygon></gml:surfaceMember>";
-        }
-
         [Fact]
         public void CadModelsPlaceCityGmlModelsAndLogOtherFormats()
         {
             string dir = TestUtil.NewDir();
-            File.WriteAllText(Path.Combine(dir, "house.gml"), "<?xml version=\"1.0\"?><core:CityModel xmlns:core=\"http://www.opengis.net/citygml/2.0\" " +
-                "xmlns:bldg=\"http://www.opengis.net/citygml/building/2.0\" xmlns:gml=\"http://www.opengis.net/gml\"><core:cityObjectMember>" +
-                "<bldg:Building gml:id=\"B1\"><bldg:lod2MultiSurface><gml:MultiSurface srsDimension=\"3\">" +
-                Surface("465000 5247000 500 465010 5247000 500 465010 5247000 510 465000 5247000 510 465000 5247000 500") +
-                Surface("465000 5247000 510 465010 5247000 510 465010 5247006 510 465000 5247006 510 465000 5247000 510") +
-                "</gml:MultiSurface></bldg:lod2MultiSurface></bldg:Building></core:cityObjectMember></core:CityModel>");
+            TestUtil.CityGml(Path.Combine(dir, "house.gml"), "srsDimension=\"3\"",
+                "465000 5247000 500 465010 5247000 500 465010 5247000 510 465000 5247000 510 465000 5247000 500",
+                "465000 5247000 510 465010 5247000 510 465010 5247006 510 465000 5247006 510 465000 5247000 510");
             File.WriteAllText(Path.Combine(dir, "m.3ds"), "x");
             Project p = new Project { Name = "T", FileName = "out.kml", OutputDir = "out", CreateScrambledModels = true };
             p.CadModels.Add(new CadModels { DataUrl = "house.gml", EpsgCode = 32632, FormatOffsetZ = "2", FormatVisibleOnLoad = "true" });

@@ -14,24 +14,15 @@ namespace Tests
 {
     public class LdxTests
     {
-        static string Surface(string posList)
-        {
-            return "<gml:surfaceMember><gml:Polygon><gml:exterior><gml:LinearRing><gml:posList>" + posList +
-                "</gml:posList></gml:LinearRing></gml:exterior></gml:Polygon></gml:surfaceMember>";
-        }
-
         [Fact]
         public void CityGmlBuildingBecomesOneRotatedScaledModel()
         {
             // two walls and a concave L-shaped roof, each counter-clockwise seen from outside
             string file = Path.Combine(TestUtil.NewDir(), "house.gml");
-            File.WriteAllText(file, "<?xml version=\"1.0\"?><core:CityModel xmlns:core=\"http://www.opengis.net/citygml/2.0\" " +
-                "xmlns:bldg=\"http://www.opengis.net/citygml/building/2.0\" xmlns:gml=\"http://www.opengis.net/gml\"><core:cityObjectMember>" +
-                "<bldg:Building gml:id=\"B1\"><bldg:lod2MultiSurface><gml:MultiSurface srsName=\"EPSG:25832\" srsDimension=\"3\">" +
-                Surface("1000 2000 100 1010 2000 100 1010 2000 110 1000 2000 110 1000 2000 100") +
-                Surface("1010 2000 100 1010 2006 100 1010 2006 110 1010 2000 110 1010 2000 100") +
-                Surface("1000 2000 110 1010 2000 110 1010 2006 110 1005 2006 110 1005 2003 110 1000 2003 110 1000 2000 110") +
-                "</gml:MultiSurface></bldg:lod2MultiSurface></bldg:Building></core:cityObjectMember></core:CityModel>");
+            TestUtil.CityGml(file, "srsName=\"EPSG:25832\" srsDimension=\"3\"",
+                "1000 2000 100 1010 2000 100 1010 2000 110 1000 2000 110 1000 2000 100",
+                "1010 2000 100 1010 2006 100 1010 2006 110 1010 2000 110 1010 2000 100",
+                "1000 2000 110 1010 2000 110 1010 2006 110 1005 2006 110 1005 2003 110 1000 2003 110 1000 2000 110");
             new OGRVectorDataSetLoader();   // registers the GDAL loader, as the program does at start
 
             List<Model> models = CadToColladaConverter.Convert(file, 90, 2, 512);
