@@ -200,9 +200,9 @@ namespace Tests
         public void CadModelsPlaceCityGmlModelsAndLogOtherFormats()
         {
             string dir = TestUtil.NewDir();
-            TestUtil.CityGml(Path.Combine(dir, "house.gml"), "srsDimension=\"3\"",
-                "465000 5247000 500 465010 5247000 500 465010 5247000 510 465000 5247000 510 465000 5247000 500",
-                "465000 5247000 510 465010 5247000 510 465010 5247006 510 465000 5247006 510 465000 5247000 510");
+            TestUtil.CityGml(Path.Combine(dir, "house.gml"),
+                TestUtil.Bounded("WallSurface", TestUtil.Members("465000 5247000 500 465010 5247000 500 465010 5247000 510 465000 5247000 510 465000 5247000 500")) +
+                TestUtil.Bounded("RoofSurface", TestUtil.Members("465000 5247000 510 465010 5247000 510 465010 5247006 510 465000 5247006 510 465000 5247000 510")));
             File.WriteAllText(Path.Combine(dir, "m.3ds"), "x");
             Project p = new Project { Name = "T", FileName = "out.kml", OutputDir = "out", CreateScrambledModels = true };
             p.CadModels.Add(new CadModels { DataUrl = "house.gml", EpsgCode = 32632, FormatOffsetZ = "2", FormatVisibleOnLoad = "true" });

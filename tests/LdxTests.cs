@@ -1,10 +1,9 @@
 /*
- * CadToColladaConverter: a hand-made CityGML building read through GDAL, and an unsupported format.
+ * CadToColladaConverter: hand-made CityGML buildings in their usual forms, and an unsupported format.
  */
 using System.Collections.Generic;
 using System.IO;
 using DrariMex.GalmeLio.Core;
-using DrariMex.GalmeLio.GDAL;
 using DrariMex.GalmeLio.KML;
 using DrariMex.GalmeLio.LDX;
 using Xunit;
@@ -19,11 +18,11 @@ namespace Tests
         {
             // two walls and a concave L-shaped roof, each counter-clockwise seen from outside
             string file = Path.Combine(TestUtil.NewDir(), "house.gml");
-            TestUtil.CityGml(file, "srsName=\"EPSG:25832\" srsDimension=\"3\"",
+            TestUtil.CityGml(file, "<bldg:lod2MultiSurface><gml:MultiSurface srsName=\"EPSG:25832\" srsDimension=\"3\">" + TestUtil.Members(
                 "1000 2000 100 1010 2000 100 1010 2000 110 1000 2000 110 1000 2000 100",
                 "1010 2000 100 1010 2006 100 1010 2006 110 1010 2000 110 1010 2000 100",
-                "1000 2000 110 1010 2000 110 1010 2006 110 1005 2006 110 1005 2003 110 1000 2003 110 1000 2000 110");
-            new OGRVectorDataSetLoader();   // registers the GDAL loader, as the program does at start
+                "1000 2000 110 1010 2000 110 1010 2006 110 1005 2006 110 1005 2003 110 1000 2003 110 1000 2000 110") +
+                "</gml:MultiSurface></bldg:lod2MultiSurface>");
 
             List<Model> models = CadToColladaConverter.Convert(file, 90, 2, 512);
 
@@ -43,6 +42,27 @@ namespace Tests
                 sum += Vector3D.CrossProduct(V(mesh.Vertices[mesh.Indices[i + 1]]) - a, V(mesh.Vertices[mesh.Indices[i + 2]]) - a);
             }
             Assert.Equal(0.0, (sum - new Vector3D(800, 480, 360)).Abs, 6);
+        }
+
+        [Fact]
+        public void CityGmlSurfacesAreFoundWhereverTheyStandAndOnlyTheHighestLevelOfDetailIsKept()
+        {
+            // LoD2: a 10 x 5 wall, and a 10 x 6 flat roof at 5 as gml:pos in a building part
+            string lod2 = TestUtil.Bounded("WallSurface", TestUtil.Members("0 0 0 10 0 0 10 0 5 0 0 5 0 0 0")) +
+                "<bldg:consistsOfBuildingPart><bldg:BuildingPart>" + TestUtil.Bounded("RoofSurface", "<gml:surfaceMember><gml:Polygon><gml:exterior><gml:LinearRing>" +
+                "<gml:pos>0 0 5</gml:pos><gml:pos>10 0 5</gml:pos><gml:pos>10 6 5</gml:pos><gml:pos>0 6 5</gml:pos><gml:pos>0 0 5</gml:pos>" +
+                "</gml:LinearRing></gml:exterior></gml:Polygon></gml:surfaceMember>") + "</bldg:BuildingPart></bldg:consistsOfBuildingPart>";
+            // LoD1: a tetrahedron 10 x 6 x 8 as a solid
+            string lod1 = "<bldg:lod1Solid><gml:Solid><gml:exterior><gml:CompositeSurface>" + TestUtil.Members("0 0 0 0 6 0 10 0 0 0 0 0",
+                "0 0 0 10 0 0 0 0 8 0 0 0", "0 0 0 0 0 8 0 6 0 0 0 0", "10 0 0 0 6 0 0 0 8 10 0 0") + "</gml:CompositeSurface></gml:exterior></gml:Solid></bldg:lod1Solid>";
+            string file = Path.Combine(TestUtil.NewDir(), "b.gml");
+            foreach (var building in new[] { new { xml = lod2, height = 5.0 }, new { xml = lod1, height = 8.0 }, new { xml = lod1 + lod2, height = 5.0 } })
+            {
+                TestUtil.CityGml(file, building.xml);
+                Model model = Assert.Single(CadToColladaConverter.Convert(file, 0, 1, 512));
+                Assert.Equal(3 * 4, Assert.Single(model.Meshes).Indices.Count);
+                Assert.Equal(building.height, model.BoundingBox.Maximum.Z - model.BoundingBox.Minimum.Z, 9);
+            }
         }
 
         static Vector3D V(Coordinates c) { return new Vector3D(c.X, c.Y, c.Z); }

@@ -17,17 +17,29 @@ namespace Tests
             return dir;
         }
 
-        /// <summary>Writes a CityGML file of one building whose lod2MultiSurface holds a polygon per posList.</summary>
-        public static void CityGml(string file, string multiSurfaceAttributes, params string[] posLists)
+        /// <summary>A gml:surfaceMember polygon per posList.</summary>
+        public static string Members(params string[] posLists)
         {
-            string surfaces = "";
+            string members = "";
             foreach (string posList in posLists)
-                surfaces += "<gml:surfaceMember><gml:Polygon><gml:exterior><gml:LinearRing><gml:posList>" + posList +
+                members += "<gml:surfaceMember><gml:Polygon><gml:exterior><gml:LinearRing><gml:posList>" + posList +
                     "</gml:posList></gml:LinearRing></gml:exterior></gml:Polygon></gml:surfaceMember>";
+            return members;
+        }
+
+        /// <summary>A bldg:boundedBy surface of the given kind whose lod2MultiSurface holds the members.</summary>
+        public static string Bounded(string kind, string members)
+        {
+            return "<bldg:boundedBy><bldg:" + kind + "><bldg:lod2MultiSurface><gml:MultiSurface>" + members +
+                "</gml:MultiSurface></bldg:lod2MultiSurface></bldg:" + kind + "></bldg:boundedBy>";
+        }
+
+        /// <summary>Writes a CityGML 2.0 file of one bldg:Building holding the given XML.</summary>
+        public static void CityGml(string file, string building)
+        {
             File.WriteAllText(file, "<?xml version=\"1.0\"?><core:CityModel xmlns:core=\"http://www.opengis.net/citygml/2.0\" " +
                 "xmlns:bldg=\"http://www.opengis.net/citygml/building/2.0\" xmlns:gml=\"http://www.opengis.net/gml\"><core:cityObjectMember>" +
-                "<bldg:Building gml:id=\"B1\"><bldg:lod2MultiSurface><gml:MultiSurface " + multiSurfaceAttributes + ">" + surfaces +
-                "</gml:MultiSurface></bldg:lod2MultiSurface></bldg:Building></core:cityObjectMember></core:CityModel>");
+                "<bldg:Building gml:id=\"B1\">" + building + "</bldg:Building></core:cityObjectMember></core:CityModel>");
         }
     }
 }

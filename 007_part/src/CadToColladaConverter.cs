@@ -1,15 +1,20 @@
 /*
- * Converts one CAD model file into COLLADA models for CadModels. Only CityGML (.gml, .xml) is read:
- * its surfaces come through the registered vector loaders, each polygon is laid into its own plane
- * and triangulated there, and the file becomes one Model with a mesh per feature. The scene-graph
- * importers the other formats (.x3d, .3ds) needed are not part of this build, so those throw.
+ * Converts one CAD model file into COLLADA models for CadModels. Only CityGML (.gml, .xml) is read,
+ * from its XML: the exterior ring of every gml:Polygon inside a city object (boundedBy surfaces,
+ * building parts, solids, multi-surfaces; gml:posList or gml:pos) of the highest level of detail
+ * that object holds. Each ring is laid into its own plane and triangulated there, and the file
+ * becomes one Model with a mesh per city object. The scene-graph importers the other formats
+ * (.x3d, .3ds) needed are not part of this build, so those throw.
  * Everything lives in locals: CadModels calls Convert from pool threads.
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
 using DrariMex.GalmeLio.Core;
-using DrariMex.GalmeLio.Data;
 using DrariMex.GalmeLio.Data.Util;
 using DrariMex.GalmeLio.KML.Collada;
 
@@ -28,7 +33,7 @@ namespace DrariMex.GalmeLio.LDX
         /// <param name="filename">The CityGML file (.gml or .xml).</param>
         /// <param name="rotation">Rotation about the Z axis in degrees, counter-clockwise.</param>
         /// <param name="scale">Scale factor.</param>
-        /// <param name="maxTextureAtlasSize">Unused: CityGML read through the vector loaders carries no textures.</param>
+        /// <param name="maxTextureAtlasSize">Unused: the rings read from CityGML carry no textures.</param>
         /// <returns>One model for the file.</returns>
         public static List<Model> Convert(string filename, double rotation, double scale, uint maxTextureAtlasSize)
         {
@@ -38,33 +43,26 @@ namespace DrariMex.GalmeLio.LDX
                 throw new Core.Exception(string.Format("Reading model failed, unsupported CAD format '{0}': {1}", extension, filename));
             }
 
-            IVectorDataSet dataSet = VectorDataSetLoaderRegistry.Load(filename);
-            if (dataSet == null)
-            {
-                throw new Core.Exception("Reading model failed, no loader could read the CityGML file: " + filename);
-            }
-
-            // the polygons of each feature, and the bounding box of all of them
-            List<List<IPolygon>> featurePolygons = new List<List<IPolygon>>();
+            // the rings of each city object, and the bounding box of all of them
+            List<List<Vector3D[]>> objectRings = new List<List<Vector3D[]>>();
             BoundingBox3D bbox = new BoundingBox3D();
-            foreach (ILayer layer in dataSet.Layers)
+            foreach (XElement member in XDocument.Load(filename).Descendants().Where(e => e.Name.LocalName == "cityObjectMember"))
             {
-                foreach (IFeature feature in layer.Features)
+                foreach (XElement cityObject in member.Elements())
                 {
-                    List<IPolygon> polygons = new List<IPolygon>();
-                    CollectPolygons(feature.Geometry, polygons);
-                    if (polygons.Count == 0)
+                    List<Vector3D[]> rings = ReadRings(cityObject);
+                    if (rings.Count == 0)
                     {
                         continue;
                     }
-                    featurePolygons.Add(polygons);
-                    foreach (IPolygon polygon in polygons)
+                    objectRings.Add(rings);
+                    foreach (Vector3D[] ring in rings)
                     {
-                        bbox = bbox.Union(polygon.BoundingBox3D);
+                        bbox = bbox.Union(ring);
                     }
                 }
             }
-            if (featurePolygons.Count == 0)
+            if (objectRings.Count == 0)
             {
                 throw new Core.Exception("Reading model failed, no building surfaces found: " + filename);
             }
@@ -76,14 +74,13 @@ namespace DrariMex.GalmeLio.LDX
 
             Model model = new Model();
             model.Origin = new KML.Coordinates(center.X, center.Y, center.Z);
-            foreach (List<IPolygon> polygons in featurePolygons)
+            foreach (List<Vector3D[]> rings in objectRings)
             {
                 Mesh mesh = new Mesh();
                 mesh.BaseColor = new KML.Color(200, 200, 200, 255);
-                foreach (IPolygon polygon in polygons)
+                foreach (Vector3D[] ring in rings)
                 {
                     // the ring without its closing vertex, relative to the origin, turned and scaled
-                    Vector3D[] ring = polygon.ExteriorRing.Vertices;
                     int count = ring.Length;
                     if (count > 1 && ring[0] == ring[count - 1])
                     {
@@ -109,21 +106,63 @@ namespace DrariMex.GalmeLio.LDX
         }
 
         /// <summary>
-        /// Gathers the polygons of a geometry, descending into collections.
+        /// The exterior rings of the polygons of a city object that stand in its highest level of
+        /// detail, the N of the nearest lodN property above each polygon.
         /// </summary>
-        private static void CollectPolygons(IGeometry geometry, List<IPolygon> polygons)
+        private static List<Vector3D[]> ReadRings(XElement cityObject)
         {
-            if (geometry is IPolygon)
+            List<Vector3D[]> rings = new List<Vector3D[]>();
+            int highest = int.MinValue;
+            foreach (XElement polygon in cityObject.Descendants().Where(e => e.Name.LocalName == "Polygon"))
             {
-                polygons.Add((IPolygon)geometry);
-            }
-            else if (geometry is IGeometryCollection)
-            {
-                foreach (IGeometry part in ((IGeometryCollection)geometry).Geometries)
+                int lod = polygon.Ancestors().Select(e => Regex.Match(e.Name.LocalName, @"^lod(\d)"))
+                    .Where(m => m.Success).Select(m => int.Parse(m.Groups[1].Value)).DefaultIfEmpty(-1).First();
+                if (lod < highest)
                 {
-                    CollectPolygons(part, polygons);
+                    continue;
+                }
+                if (lod > highest)
+                {
+                    rings.Clear();
+                    highest = lod;
+                }
+                XElement ring = polygon.Elements().Where(e => e.Name.LocalName == "exterior").Elements().FirstOrDefault();
+                if (ring != null)
+                {
+                    rings.Add(ReadVertices(ring));
                 }
             }
+            return rings;
+        }
+
+        /// <summary>
+        /// The vertices of a gml:LinearRing, from its gml:posList (srsDimension on it or above, 3 if
+        /// none) or its gml:pos elements, with Z 0 for 2D data.
+        /// </summary>
+        private static Vector3D[] ReadVertices(XElement ring)
+        {
+            List<Vector3D> vertices = new List<Vector3D>();
+            XElement posList = ring.Elements().FirstOrDefault(e => e.Name.LocalName == "posList");
+            if (posList != null)
+            {
+                int dimension = posList.AncestorsAndSelf().Select(e => (int?)e.Attribute("srsDimension")).FirstOrDefault(d => d != null) ?? 3;
+                double[] values = Numbers(posList.Value);
+                for (int i = 0; i + dimension <= values.Length; i += dimension)
+                {
+                    vertices.Add(new Vector3D(values[i], values[i + 1], dimension > 2 ? values[i + 2] : 0.0));
+                }
+            }
+            foreach (XElement pos in ring.Elements().Where(e => e.Name.LocalName == "pos"))
+            {
+                double[] values = Numbers(pos.Value);
+                vertices.Add(new Vector3D(values[0], values[1], values.Length > 2 ? values[2] : 0.0));
+            }
+            return vertices.ToArray();
+        }
+
+        private static double[] Numbers(string text)
+        {
+            return text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(n => double.Parse(n, CultureInfo.InvariantCulture)).ToArray();
         }
 
         /// <summary>
