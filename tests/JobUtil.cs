@@ -36,7 +36,7 @@ namespace Tests
             {
                 Environment.CurrentDirectory = old;
             }
-            return Directory.GetDirectories(dir, project.OutputDir + "_*")[0];
+            return Directory.GetDirectories(dir, Path.GetFileName(project.OutputDir) + "_*")[0];
         }
 
         /// <summary>A KML or KMZ file as a document whose namespace has the prefix k.</summary>

@@ -121,7 +121,7 @@ namespace Tests
         {
             using (ZipOutputStream zip = new ZipOutputStream(File.Create(path)))
             {
-                zip.PutNextEntry(new ZipEntry("doc.kml"));
+                zip.PutNextEntry(new ZipEntry(Path.GetFileNameWithoutExtension(path) + ".kml"));
                 byte[] b = Encoding.UTF8.GetBytes(kml);
                 zip.Write(b, 0, b.Length);
             }
@@ -148,8 +148,10 @@ namespace Tests
             Kmz(Path.Combine(links, "b.kmz"), Kml("B", Points("5,6,100", "7,8,100")));
             // other KML namespaces give neither Region nor name
             File.WriteAllText(Path.Combine(links, "c.kml"), Kml("C", Points("1,2,0", "3,4,0"), "2.2"));
-            // a spatial reference on the CSV must not create the links twice
-            File.WriteAllText(Path.Combine(dir, "links.csv"), "WKT,PATH\n\"POINT (1 2)\",links/a.kml\n\"POINT (1 2)\",links/b.kmz\n");
+            // a spatial reference on the CSV must not create the links twice; each KMZ is read
+            // apart from those extracted before it
+            File.WriteAllText(Path.Combine(dir, "links.csv"), "WKT,PATH\n\"POINT (1 2)\",links/a.kml\n\"POINT (1 2)\",links/b.kmz\n" +
+                "\"POINT (1 2)\",linked.kmz\n\"POINT (1 2)\",links/b.kmz\n");
             File.WriteAllText(Path.Combine(dir, "links.prj"), "GEOGCS[\"WGS 84\",DATUM[\"WGS_1984\",SPHEROID[\"WGS 84\",6378137,298.257223563]],PRIMEM[\"Greenwich\",0],UNIT[\"degree\",0.0174532925199433]]");
 
             TcpListener server = new TcpListener(IPAddress.Loopback, 0);
@@ -198,7 +200,7 @@ namespace Tests
             Assert.Equal(new[] { "Linked ../linked.kml 8.5,8.6,47.3,47.4,,", "Zipped ../linked.kmz 9.5,9.6,46.3,46.4,10,20" }, Links(doc, ns, Path.GetFileName(dir)));
             string[] a = { "A ../links/a.kml 7.5,9,46.5,48,,30", "B ../links/b.kmz 5,7,6,8,,100" };
             Assert.Equal(new[] { " ../links/c.kml ,,,,," }.Concat(a), Links(doc, ns, "dir").OrderBy(s => s));
-            Assert.Equal(a, Links(doc, ns, "csv"));
+            Assert.Equal(a.Concat(new[] { "Zipped ../linked.kmz 9.5,9.6,46.3,46.4,10,20", a[1] }), Links(doc, ns, "csv"));
             Assert.Equal(new[] { "Web " + url + " 10,11,20,21,," }, Links(doc, ns, "Web"));
             Assert.Equal("1", doc.SelectSingleNode("//k:NetworkLink/k:open", ns).InnerText);
         }

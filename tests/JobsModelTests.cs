@@ -132,10 +132,10 @@ namespace Tests
             XmlDocument dae;
             Size texture;
             Assert.Equal(3, Unzip(kmz, out dae, out texture).Length);
-            // facade mesh and roof mesh; the facade (128x32 scaled) and the white 128x16 stand-in
-            // share one power-of-two atlas
+            // facade mesh and roof mesh; the facade (scaled to 128x64, its own proportions) and the
+            // white 128x16 stand-in share one power-of-two atlas
             Assert.Equal(2, dae.SelectNodes("//c:geometry", ns).Count);
-            Assert.Equal(new Size(128, 64), texture);
+            Assert.Equal(new Size(128, 128), texture);
         }
 
         [Fact]

@@ -159,6 +159,9 @@ namespace Tests
         public void CreateFolderMarkers()
         {
             CreationContext c = new CreationContext { RootFolder = new Folder() };
+            // a context without message handlers still logs and counts
+            c.Log(MSGTYPE.WARNING, "no handler");
+            Assert.Equal(1, c.WarningCount);
             Assert.Same(c.RootFolder, c.CreateFolder(null));
             Assert.Same(c.RootFolder, c.CreateFolder(""));
             Folder star = c.CreateFolder("~A~~<!B>~*C");

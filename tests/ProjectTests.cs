@@ -38,8 +38,11 @@ namespace Tests
             string dir = TestUtil.NewDir();
             File.WriteAllText(Path.Combine(dir, "pois.csv"),
                 "WKT,NAME,HEIGHT\n\"POINT (8.5417 47.3769)\",Zurich,100\n\"POINT (7.4474 46.9480)\",Bern,50\n");
-            Project p = new Project { Name = "T", FileName = "out.kml", OutputDir = "out" };
+            // an empty CSV is no valid CSV; an output folder given as an absolute path
+            File.WriteAllText(Path.Combine(dir, "empty.csv"), "");
+            Project p = new Project { Name = "T", FileName = "out.kml", OutputDir = Path.Combine(dir, "out") };
             p.POIs.Add(new PointsOfInterest { DataUrl = "pois.csv", EpsgCode = 4326, FormatName = "[NAME]", FormatHeight = "[HEIGHT]", FormatVisibleOnLoad = "true" });
+            p.POIs.Add(new PointsOfInterest { DataUrl = "empty.csv", EpsgCode = 4326 });
             string output = JobUtil.Run(dir, p);
 
             XmlNamespaceManager ns;

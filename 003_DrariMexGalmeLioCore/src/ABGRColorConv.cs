@@ -28,7 +28,7 @@ namespace DrariMex.GalmeLio.Core
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
         {
 #pragma warning disable 0168
-            object obj = context.PropertyDescriptor.GetValue(context.Instance);
+            object obj = context == null ? null : context.PropertyDescriptor.GetValue(context.Instance);
 #pragma warning restore 0168
             string strValue = (string)value;
             // The returned colour and its white default are discarded, and only the FormatSuccess

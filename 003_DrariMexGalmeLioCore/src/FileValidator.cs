@@ -36,7 +36,7 @@ namespace DrariMex.GalmeLio.Core
             // check for existance
             if (!File.Exists(file))
             {
-                m_LastException = new FileNotFoundException("File {0} does not exists.", file);
+                m_LastException = new FileNotFoundException(string.Format("File {0} does not exists.", file), file);
                 return false;
             }
 
@@ -44,15 +44,15 @@ namespace DrariMex.GalmeLio.Core
             if (!Path.GetExtension(file).Equals(".csv", StringComparison.OrdinalIgnoreCase) &&
                 !Path.GetExtension(file).Equals(".txt", StringComparison.OrdinalIgnoreCase))
             {
-                m_LastException = new FileNotFoundException("File {0} has wrong extension, csv and txt supported.", file);
+                m_LastException = new FileNotFoundException(string.Format("File {0} has wrong extension, csv and txt supported.", file), file);
                 return false;
             }
 
             StreamReader fileReader = new StreamReader(file, System.Text.Encoding.Default);
             string headline = fileReader.ReadLine();
             // The first line is the headline; it is always split on plain commas and sets the
-            // expected column count.
-            int colCountHeadline = headline.Split(',').GetLength(0);
+            // expected column count. An empty file has no headline and counts as no columns.
+            int colCountHeadline = headline == null ? 0 : headline.Split(',').GetLength(0);
 
             // check for comma separator
             if (colCountHeadline == 0)

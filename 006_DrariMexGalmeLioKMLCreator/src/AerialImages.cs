@@ -233,7 +233,9 @@ namespace DrariMex.GalmeLio.KMLCreator
       }
 
       // add transparent border in the right and bottom so that no errors can occur between the tiles
-      bitmap = ImageUtils.CreateTransparentBorder(bitmap, 2);
+      Image bordered = ImageUtils.CreateTransparentBorder(bitmap, 2);
+      bitmap.Dispose();
+      bitmap = bordered;
       #endregion
 
       // save bitmap
@@ -245,6 +247,7 @@ namespace DrariMex.GalmeLio.KMLCreator
 				bitmap.Save(stream, ImageFormat.Png);
 				context.CreateFile(resource_path, stream.ToArray());
 			}
+			bitmap.Dispose();
 
 			Point pmin = new Point(new Vector3D(minX, minY, 0));
 			Point pmax = new Point(new Vector3D(maxX, maxY, 0));

@@ -431,15 +431,16 @@ namespace DrariMex.GalmeLio.KMLCreator
 
                 // Moves the anchor from the box centre to the minimum corner in X and Y: Minimum.X
                 // 10 and Center.X 25 add -15, so with an X offset of 2 an origin X of 100 becomes
-                // 87. offsetX and offsetY live outside the loop, so each further model adds its
-                // shift on top of the earlier ones.
+                // 87. Each model starts again from the feature's offsets.
+                double modelOffsetX = offsetX;
+                double modelOffsetY = offsetY;
                 if (useLowerBBoxCenterAsOrigin)
                 {
-                    offsetX += model.BoundingBox.Minimum.X - model.BoundingBox.Center.X;
-                    offsetY += model.BoundingBox.Minimum.Y - model.BoundingBox.Center.Y;
+                    modelOffsetX += model.BoundingBox.Minimum.X - model.BoundingBox.Center.X;
+                    modelOffsetY += model.BoundingBox.Minimum.Y - model.BoundingBox.Center.Y;
                 }
 
-                model.Origin = new Coordinates(model.Origin.X + offsetX, model.Origin.Y + offsetY, model.Origin.Z + offsetZ);
+                model.Origin = new Coordinates(model.Origin.X + modelOffsetX, model.Origin.Y + modelOffsetY, model.Origin.Z + offsetZ);
 
                 // Clamped to 1..mesh count: a value of 0 becomes 1, and 10 with 4 meshes becomes
                 // 4.

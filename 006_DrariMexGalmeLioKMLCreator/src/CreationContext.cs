@@ -102,16 +102,17 @@ namespace DrariMex.GalmeLio.KMLCreator
             switch (msgType)
             {
                 case MSGTYPE.WARNING:
-                    m_WarningCount++;
+                    Interlocked.Increment(ref m_WarningCount);
                     break;
                 case MSGTYPE.ERROR:
-                    m_ErrCount++;
+                    Interlocked.Increment(ref m_ErrCount);
                     break;
                 case MSGTYPE.INFO:
                     break;
             }
             Console.WriteLine(message);
-            _messageHandler(message);
+            if (_messageHandler != null)
+                _messageHandler(message);
         }
 
         /// <summary>
@@ -251,7 +252,8 @@ namespace DrariMex.GalmeLio.KMLCreator
             while (index >= 0)
             {
                 string dirname = filename.Substring(0, index);
-                if (!Directory.Exists(dirname))
+                // An absolute path gives an empty first prefix, the root, which exists already.
+                if (dirname.Length > 0 && !Directory.Exists(dirname))
                 {
                     Directory.CreateDirectory(dirname);
                 }
@@ -336,22 +338,27 @@ namespace DrariMex.GalmeLio.KMLCreator
                 bool admarkerChecked = name != null && name.StartsWith("!");
                 if (admarkerChecked)
                     name = name.Substring(1);
-                Folder child = FindFolder(root, name);
-                if (child == null)
+                Folder child;
+                // The folder's own lock, as AddToFolder takes it, guards its feature list.
+                lock (root)
                 {
-                    child = new Folder();
-                    child.Name = name;
-                    child.Visibility = !admarkerChecked;
-                    child.OpenOnLoad = false;
-                    if (isPlainList || isExpanded)
+                    child = FindFolder(root, name);
+                    if (child == null)
                     {
-                        Style style = new Style();
-                        // Angle brackets give a checkOffOnly list style and a leading star gives a
-                        // check style; when both are present, checkOffOnly wins.
-                        style.ListStyle = new ListStyle(isPlainList ? ListItemType.CheckOffOnly : ListItemType.Check);
-                        child.StyleSelector = style;
+                        child = new Folder();
+                        child.Name = name;
+                        child.Visibility = !admarkerChecked;
+                        child.OpenOnLoad = false;
+                        if (isPlainList || isExpanded)
+                        {
+                            Style style = new Style();
+                            // Angle brackets give a checkOffOnly list style and a leading star
+                            // gives a check style; when both are present, checkOffOnly wins.
+                            style.ListStyle = new ListStyle(isPlainList ? ListItemType.CheckOffOnly : ListItemType.Check);
+                            child.StyleSelector = style;
+                        }
+                        root.Features.Add(child);
                     }
-                    root.Features.Add(child);
                 }
                 root = child;
             }

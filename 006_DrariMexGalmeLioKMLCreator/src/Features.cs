@@ -210,7 +210,7 @@ namespace DrariMex.GalmeLio.KMLCreator
                 // Only NetworkLinks may point at an http(s) address. Reachability is probed by
                 // opening the stream and reading one byte, and any failure ends Create with an
                 // error.
-                if (this is NetworkLinks && DataUrl.ToLower().StartsWith("http"))
+                if (this is NetworkLinks && DataUrl != null && DataUrl.ToLower().StartsWith("http"))
                 {
                     WebClient client = new WebClient();
                     try

@@ -32,11 +32,11 @@ namespace DrariMex.GalmeLio.KMLCreator
 
 			// Specify the size of the resized image.
 			int resizedImageWidth = width;
-			// The height follows the aspect ratio through integer division but is capped at both
-			// the original height and the target width. Example: 400x300 scaled to 200 gives
-			// 300*200/400 = 150, and min(300, 150, 200) keeps 150; a 100x400 image scaled to 200
-			// gives 800, which is capped to 200.
-			int resizedImageHeight = Math.Min(Math.Min(imageHeight, imageHeight * width / imageWidth), width);
+			// The height follows the aspect ratio through integer division but is capped at the
+			// target width. Example: 400x300 scaled to 200 gives 300*200/400 = 150, and 100x100
+			// scaled to 200 gives 200; a 100x400 image scaled to 200 gives 800, which is capped to
+			// 200.
+			int resizedImageHeight = Math.Min(imageHeight * width / imageWidth, width);
 
 			// Create a resized copy of the image.
 			var resizedImage = new Bitmap(resizedImageWidth, resizedImageHeight, PixelFormat.Format32bppRgb);
@@ -107,6 +107,8 @@ namespace DrariMex.GalmeLio.KMLCreator
 				// Unlocking in finally keeps both bitmaps usable even if the pixel loop throws.
 				blackAndWhiteImage.UnlockBits(blackAndWhiteBitmapData);
 				rgbImageBitmap.UnlockBits(rgbImageBitmapData);
+				if (rgbImageBitmap != rgbImage)
+					rgbImageBitmap.Dispose();
 			}
 
 			// Return black-and-white image.
@@ -224,6 +226,8 @@ namespace DrariMex.GalmeLio.KMLCreator
 			} finally {
 				watermarkImage.UnlockBits(watermarkImageBitmapData);
 				origImageBitmap.UnlockBits(origImageBitmapData);
+				if (origImageBitmap != origImage)
+					origImageBitmap.Dispose();
 			}
 
 			return watermarkImage;
@@ -308,6 +312,7 @@ namespace DrariMex.GalmeLio.KMLCreator
 				// Right border.
 				gfx.FillRectangle(brush, origImage.Width - borderPixels, 0, borderPixels, origImage.Height);
 			}
+			brush.Dispose();
 
 			return img;
 		}

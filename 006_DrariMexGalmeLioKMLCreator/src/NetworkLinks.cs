@@ -137,11 +137,12 @@ namespace DrariMex.GalmeLio.KMLCreator {
 
             string tempDir = null;
 
-            // Uses TMP, or TEMP when TMP is empty, plus 'galmelio_' and the current UTC file time.
+            // Uses TMP, or TEMP when TMP is unset or empty, plus 'galmelio_' and the current UTC
+            // file time.
             // Each call gets its own directory, which the finally block deletes with all of its
             // contents.
             tempDir = Environment.GetEnvironmentVariable("TMP");
-            if (tempDir == "") {
+            if (String.IsNullOrEmpty(tempDir)) {
                 tempDir = Environment.GetEnvironmentVariable("TEMP");
             }
             tempDir = tempDir + "\\galmelio_" + DateTime.Now.ToFileTimeUtc().ToString();
@@ -162,7 +163,9 @@ namespace DrariMex.GalmeLio.KMLCreator {
                         if (!feature.Attributes.FormatAsBool(this.FormatSelected, true))
                             continue;
 
-                        string path = null;
+                        // A local file that is neither CSV nor KML/KMZ keeps its own name, which the
+                        // check below reports as no valid kmz/kml file.
+                        string path = DataUrl;
                         // For CSV data each feature names its own target through FormatPathToLink.
                         // A null result logs an error and ends the whole run, not just this
                         // feature, though the finally block still cleans up.
@@ -202,7 +205,7 @@ namespace DrariMex.GalmeLio.KMLCreator {
                                                
                         // A remote KMZ is saved in the temp directory under a file-time name,
                         // while a local one is read in place. Its KML entries are then extracted
-                        // into the temp directory.
+                        // into a folder of the temp directory named after the feature's index.
                         if (path.ToLower().EndsWith("kmz")) {
                             
                             string tempKmzPath = "";
@@ -215,12 +218,12 @@ namespace DrariMex.GalmeLio.KMLCreator {
                             else {
                                 tempKmzPath = path;
                             }
-                            DecompressKMZFile(tempKmzPath, tempDir);
+                            string kmzDir = tempDir + "\\" + i.ToString();
+                            DecompressKMZFile(tempKmzPath, kmzDir);
 
                             // Directory.GetFiles without a search option looks only at the top
-                            // level, so this takes the first .kml lying directly in the temp
-                            // directory.
-                            kmlPath = Directory.GetFiles(tempDir, "*.kml")[0];
+                            // level, so this takes the first .kml lying directly in that folder.
+                            kmlPath = Directory.GetFiles(kmzDir, "*.kml")[0];
                         }
                         else if (path.ToLower().EndsWith("kml")) {
                             

@@ -691,8 +691,9 @@ namespace DrariMex.GalmeLio.KMLCreator
 			{
 				string baseDir = path.Substring(0, directorySeparationIndex);
 
-				// if basedir directory doesnt exit, create it
-				if (!Directory.Exists(baseDir))
+				// if basedir directory doesnt exit, create it; an absolute path gives an empty
+				// first prefix, the root, which exists already
+				if (baseDir.Length > 0 && !Directory.Exists(baseDir))
 					Directory.CreateDirectory(baseDir);
 
 				// go to next occurence of directory sepearation character
