@@ -150,6 +150,7 @@ namespace Tests
                 // LineStyle.Width carries OmitValue = 1, an int, on a double.
                 Assert.Equal("color", Names(Write(new LineStyle(new Color(0), 1.0))));
                 Assert.Equal("2.5", Text(Write(new LineStyle(new Color(0), 2.5)), "k:width"));
+                Assert.Equal("47.25", Text(Write(new Location(new Coordinates(8.5, 47.25, 0.5))), "k:latitude"));
             }
             finally
             {

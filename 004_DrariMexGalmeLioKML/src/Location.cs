@@ -54,11 +54,11 @@ namespace DrariMex.GalmeLio.KML
             // Inherited tags are written before the three position elements.
             base.WriteKmlTags(writer);
 
-            Write(writer, "longitude", this.Coordinates.X.ToString());
+            Write(writer, "longitude", this.Coordinates.X.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
-            Write(writer, "latitude", this.Coordinates.Y.ToString());
+            Write(writer, "latitude", this.Coordinates.Y.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
-            Write(writer, "altitude", this.Coordinates.Z.ToString());
+            Write(writer, "altitude", this.Coordinates.Z.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
     }
 }
