@@ -72,6 +72,11 @@ namespace Tests
             Assert.Null(Epsg(-1));
             Assert.Null(Epsg(999999));
             Assert.Throws<SpatialReferenceTransformationException>(() => wgs84.Transformation(Epsg(31467)).Transform(ref bad));
+            // a transformed layer keeps its name and height unit
+            Layer layer = new Layer(new IFeature[0]) { Name = "L", SpatialReference = Epsg(31467), HeightUnit = new HeightUnit("m", 1) };
+            ILayer moved = layer.Transform(wgs84);
+            Assert.Equal("L", moved.Name);
+            Assert.Same(layer.HeightUnit, moved.HeightUnit);
         }
 
         [Fact]

@@ -26,8 +26,12 @@ namespace Tests
             Assert.Equal("", a.Format("[name]"));
             Assert.Equal("a [b", a.Format("a [b"));
             Assert.Null(a.Format(null));
+            // brackets in a value are text: they neither expand nor pair with the template's
             a["REF"] = "see [NAME]";
-            Assert.Equal("see Main St", a.Format("[REF]"));
+            Assert.Equal("see [NAME]", a.Format("[REF]"));
+            a["OPEN"] = "a[b";
+            Assert.Equal("a[b and y", a.Format("[OPEN] and [X|y]"));
+            Assert.Equal(new[] { "OPEN" }, Attributes.GetAttributesFromFormatable("[OPEN] x ] ["));
 
             string file = Path.Combine(TestUtil.NewDir(), "d.txt");
             File.WriteAllText(file, "from [file]");

@@ -50,11 +50,11 @@ namespace DrariMex.GalmeLio.Data
             if (format == null) return null;
 
             // parse attribute placeholders and replace with assigned values from this attributes collection
-            int i1 = -1, i2 = -1;
-            // Each pass takes the first '[' and the first ']' after it, replaces that span and
-            // scans again from the start, so brackets inside an inserted value are parsed again. A
+            int i1 = -1, i2 = -1, start = 0;
+            // Each pass takes the first '[' after the last inserted value and the first ']' after
+            // it, and replaces that span; brackets inside an inserted value are kept as text. A
             // '[' with no later ']' ends the loop and stays in the text.
-            while ((i1 = format.IndexOf('[')) >= 0 && (i2 = format.IndexOf(']', i1)) >= 0)
+            while ((i1 = format.IndexOf('[', start)) >= 0 && (i2 = format.IndexOf(']', i1)) >= 0)
             {
                 if (i2 >= 0)
                 {
@@ -96,6 +96,7 @@ namespace DrariMex.GalmeLio.Data
                     // inserted at the same position.
                     format = format.Remove(i1, i2 - i1 + 1);
                     format = format.Insert(i1, attributeValue);
+                    start = i1 + attributeValue.Length;
                 }
             }
 
@@ -200,6 +201,9 @@ namespace DrariMex.GalmeLio.Data
             {
                 int i1 = s.IndexOf('[');
                 int i2 = s.IndexOf(']', i1);
+                // A ']' only before the last '[' closes no placeholder.
+                if (i2 < 0)
+                    break;
                 int i3;
                 string attributeName = s.Substring(i1 + 1, i2 - i1 - 1);
                 // Spans that contain another bracket, as in "[[A]", are skipped.

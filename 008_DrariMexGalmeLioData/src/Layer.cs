@@ -92,8 +92,11 @@ namespace DrariMex.GalmeLio.Data
 
             // When both references are equal, including both null, the caller already received
             // this layer itself. Otherwise a deep copy is needed, because geometries are
-            // transformed in place and this layer must keep its coordinates.
+            // transformed in place and this layer must keep its coordinates. The copy keeps the
+            // name and the height unit.
             Layer result = this.Clone() as Layer;
+            result.m_name = m_name;
+            result.m_heightUnit = m_heightUnit;
 
             // if the spatial reference system is given, transform all vertices
             // if it is not, assume that the vertices already have the correct coordinates

@@ -41,8 +41,8 @@ namespace DrariMex.GalmeLio.Data
                                      0 );
             // Whole cells per axis, made positive for negative cell sizes. With the same numbers,
             // 1000 / 10 gives 100 columns, and 500 / -10 gives -50, so 50 rows.
-            m_pixelsX = Math.Abs( (int)Math.Floor( m_bbox.Diagonal.X / m_cellSize.X ) );
-            m_pixelsY = Math.Abs( (int)Math.Floor( m_bbox.Diagonal.Y / m_cellSize.Y ) );
+            m_pixelsX = Math.Abs( (int)Math.Truncate( m_bbox.Diagonal.X / m_cellSize.X ) );
+            m_pixelsY = Math.Abs( (int)Math.Truncate( m_bbox.Diagonal.Y / m_cellSize.Y ) );
         }
 
         public virtual int PixelsX

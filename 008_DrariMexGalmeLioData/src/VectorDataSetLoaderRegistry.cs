@@ -115,11 +115,14 @@ namespace DrariMex.GalmeLio.Data
                 // Filled only while empty, so loaders registered later are not added; with no
                 // loaders the list stays empty and is rebuilt on each call. The cached list itself
                 // is returned.
-                if (s_supportedFiles.Count == 0)
-                {   //avoid reloading from plugins after every call of this property
-                    foreach (IVectorDataSetLoader loader in RegisteredLoaders)
-                    {
-                        s_supportedFiles.AddRange(loader.FileExtensions);
+                lock (s_supportedFiles)
+                {
+                    if (s_supportedFiles.Count == 0)
+                    {   //avoid reloading from plugins after every call of this property
+                        foreach (IVectorDataSetLoader loader in RegisteredLoaders)
+                        {
+                            s_supportedFiles.AddRange(loader.FileExtensions);
+                        }
                     }
                 }
                 return s_supportedFiles;
