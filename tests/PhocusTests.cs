@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using DrariMex.GalmeLio.Data;
 using DrariMex.GalmeLio.PHOCUS;
 using ICSharpCode.SharpZipLib.Zip;
@@ -39,7 +41,19 @@ namespace Tests
             string dir = TestUtil.NewDir();
             string ptf = Path.Combine(dir, "b.ptf");
             File.WriteAllText(ptf, Ptf);
-            CheckFeatures(Load(ptf));
+            // a file another reader holds open is read, and the caller's culture stays
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                using (new FileStream(ptf, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    CheckFeatures(Load(ptf));
+                Assert.Equal("de-DE", Thread.CurrentThread.CurrentCulture.Name);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
 
             string fag = Path.Combine(dir, "b.fag");
             using (ZipOutputStream zip = new ZipOutputStream(File.Create(fag)))
@@ -49,6 +63,8 @@ namespace Tests
                 zip.Write(bytes, 0, bytes.Length);
             }
             CheckFeatures(Load(fag));
+            // the archive is closed again
+            File.Open(fag, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         }
 
         [Fact]

@@ -38,8 +38,9 @@ namespace DrariMex.GalmeLio.PHOCUS
         /// </summary>
         public virtual IVectorDataSet Load(string url)
         {
-            // The invariant culture makes TryParse read "1.5" as one and a half; it stays set on
-            // the calling thread after Load returns.
+            // The invariant culture makes TryParse read "1.5" as one and a half; the calling
+            // thread's own culture is set back once the files are read.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("", false);
 
             List<IFeature> features = new List<IFeature>();
@@ -48,7 +49,7 @@ namespace DrariMex.GalmeLio.PHOCUS
             {
                 // A null result means the header did not match or reading failed, so the same file
                 // is then tried as a zip archive.
-                var items = LoadFeatures(new FileStream(url, FileMode.Open));
+                var items = LoadFeatures(new FileStream(url, FileMode.Open, FileAccess.Read));
 
                 if (items != null)
                 {
@@ -77,6 +78,7 @@ namespace DrariMex.GalmeLio.PHOCUS
                                 }
                             }
                         }
+                        file.Close();
                     }
                     catch (Exception)
                     { }
@@ -91,7 +93,7 @@ namespace DrariMex.GalmeLio.PHOCUS
 
                 foreach (var path in paths)
                 {
-                    var items = LoadFeatures(new FileStream(path, FileMode.Open));
+                    var items = LoadFeatures(new FileStream(path, FileMode.Open, FileAccess.Read));
 
                     if (items != null)
                     {
@@ -99,6 +101,8 @@ namespace DrariMex.GalmeLio.PHOCUS
                     }
                 }
             }
+
+            Thread.CurrentThread.CurrentCulture = culture;
 
             if (features.Count == 0)
             {
