@@ -1,11 +1,11 @@
 /*
  * Runs a request loop over a named pipe whose name is the first argument: each request is a
- * one-byte command followed by any double arguments, and each reply is either a zero byte or one
- * or more doubles. Init stores a bounding box, starts the Earth COM application, waits for it to
+ * one-byte command followed by any double arguments, and each reply is either a status byte or
+ * one or more doubles. Init stores a bounding box, starts the Earth COM application, waits for it to
  * initialise and go online, then frames the box. SetView moves the camera farther back, step by
- * step, until the visible extents cover the box plus a margin. Init must come before the other
- * commands, because they use m_geApp and the stored box. Any exception, including the host closing
- * the pipe, ends the loop and the process without a message.
+ * step, until the visible extents cover the box plus a margin or stop growing. Init must come
+ * before the other commands, because they use m_geApp and the stored box. Any exception,
+ * including the host closing the pipe, ends the loop and the process without a message.
  */
 using System;
 using System.IO;
@@ -67,9 +67,9 @@ namespace GEWrapper
                             m_maxX = reader.ReadDouble();
                             m_maxY = reader.ReadDouble();
                             Init();
-                            // The zero byte is sent even if Init gave up waiting for the
+                            // A one byte tells the host that Init gave up waiting for the
                             // application.
-                            writer.Write((byte)0);
+                            writer.Write((byte)(m_geApp == null ? 1 : 0));
                             break;
                         case GECommand.SetView:
                             SetView();
@@ -163,18 +163,28 @@ namespace GEWrapper
             double originX = 0.5 * (m_minX + m_maxX);
             double originY = 0.5 * (m_minY + m_maxY);
             double range = 50.0;
+            double lastWidth = 0.0;
+            double lastHeight = 0.0;
             while (true)
             {
                 // Y is passed as latitude and X as longitude, and the camera looks straight down
                 // at ranges of 50, 100, 150 and so on.
                 m_geApp.SetCameraParams(originY, originX, 0, AltitudeModeGE.RelativeToGroundAltitudeGE, range, 0.0, 0.0, TELEPORT_SPEED);
                 IViewExtentsGE viewExtentsGE = m_geApp.ViewExtents;
-                // The loop ends only when all four edges, each widened by its margin, lie inside
-                // the visible extents.
+                // The loop ends when all four edges, each widened by its margin, lie inside the
+                // visible extents.
                 if (viewExtentsGE.West <= m_minX - dx && viewExtentsGE.South <= m_minY - dy && viewExtentsGE.East >= m_maxX + dx && viewExtentsGE.North >= m_maxY + dy)
                 {
                     break;
                 }
+                // Once the whole visible globe is in view, moving back widens the extents no
+                // further, so a box larger than that ends the loop here.
+                if (viewExtentsGE.East - viewExtentsGE.West <= lastWidth && viewExtentsGE.North - viewExtentsGE.South <= lastHeight)
+                {
+                    break;
+                }
+                lastWidth = viewExtentsGE.East - viewExtentsGE.West;
+                lastHeight = viewExtentsGE.North - viewExtentsGE.South;
                 range += 50.0;
             }
         }
