@@ -5,8 +5,8 @@
  * tree through InitializeProject, the only place the tree is built. Generation runs Project.Create
  * on a worker thread while the click handler pumps messages until that thread ends, then reports
  * error and warning counts from Project.Context. The hasChangedData flag is set by grid edits and
- * cleared by save, load and new, and it drives the unsaved-changes prompt shown before new, load
- * and close.
+ * added projects and cleared by save, load and new, and it drives the unsaved-changes prompt shown
+ * before new, load and close.
  */
 namespace GalmeLioConverter
 {
@@ -1000,8 +1000,8 @@ namespace GalmeLioConverter
             
             try
             {
-                // If reading throws, the catch below only logs to the console, so the previous
-                // project and tree stay on screen.
+                // If reading throws, the catch below logs to the console and shows the error, so
+                // the previous project and tree stay on screen with their unsaved flag.
                 DrariMex.GalmeLio.KMLCreator.Project newProject = DrariMex.GalmeLio.KMLCreator.Project.Read(openDlg.FileName);
                 InitializeProject(newProject);
 
@@ -1015,9 +1015,11 @@ namespace GalmeLioConverter
             catch (Exception exp)
             {
                 System.Console.WriteLine("Exception: {0}", exp.ToString());
+                MessageBox.Show(exp.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
 
-            // Cleared after the attempt whether or not the load succeeded.
+            // Cleared only after a successful load.
             this.hasChangedData = false;
         }
 
@@ -1511,7 +1513,7 @@ namespace GalmeLioConverter
 
         /// <summary>
         /// Merges another project file into the current one and rebuilds the tree; the
-        /// unsaved-changes prompt is not shown and hasChangedData is not touched.
+        /// unsaved-changes prompt is not shown, and a merged file marks the project changed.
         /// </summary>
         private void buttonAdd_Click(object sender, EventArgs e)
         {
@@ -1524,9 +1526,10 @@ namespace GalmeLioConverter
 
             if (openDlg.ShowDialog() != DialogResult.OK) { return; }
 
-            // The result is ignored, and the tree is rebuilt either way; with no current project
-            // and a failed read, this leads to an empty project.
-            AddProject(openDlg.FileName);
+            // The tree is rebuilt either way; with no current project and a failed read, this
+            // leads to an empty project.
+            if (AddProject(openDlg.FileName))
+                this.hasChangedData = true;
             InitializeProject(this.Project);
         }
 
