@@ -24,7 +24,8 @@ namespace DrariMex.GalmeLio.KML
     public abstract class Object
     {
         /// <summary>
-        /// The namespace 006/NetworkLinks.cs reads KML in, so the program can link its own output.
+        /// The namespace KMLCreator's NetworkLinks reads KML in, so the program can link its own
+        /// output.
         /// </summary>
         private const string KmlNamespace = "http://earth.google.com/kml/2.1";
 

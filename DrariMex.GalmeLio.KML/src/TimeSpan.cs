@@ -37,7 +37,7 @@ namespace DrariMex.GalmeLio.KML
 
         // begin  [gx:TimeStamp]:
         // When the time-dependent data begins, as an XML 
-        // Schema "except/lt;date;time/gt;".
+        // Schema dateTime.
         [Kml(Name = "begin")]
         public DateTime Begin
         {
@@ -54,7 +54,7 @@ namespace DrariMex.GalmeLio.KML
         private DateTime m_end;
 
         // end  [gx:TimeStamp]:
-        // When the time-dependent data ends, as an XML Schema "except/lt;date;time/gt;".
+        // When the time-dependent data ends, as an XML Schema dateTime.
         [Kml(Name = "end")]
         public DateTime End
         {

@@ -33,7 +33,7 @@ namespace DrariMex.GalmeLio.KML
 
         // when  [gx:TimeStamp]:
         // When the time-dependent data begins, as an XML 
-        // Schema "except/lt;date;time/gt;".
+        // Schema dateTime.
         [Kml(Name = "when", IsRequired = true)]
         public DateTime When
         {

@@ -257,7 +257,7 @@ namespace DrariMex.GalmeLio.KML.Collada
         //------------------------------------------------------
 
         /// <summary>
-        /// Writes a float source with one param per letter of params; nothing for an unused
+        /// Writes a float source with one param per letter of names; nothing for an unused
         /// list.
         /// </summary>
         private static void WriteSource(XmlWriter writer, string id, List<double> values, string names)
