@@ -247,11 +247,10 @@ namespace DrariMex.GalmeLio.KML
             Coordinates point1
             )
         {
-            Coordinates c = new Coordinates(
+            return new Coordinates(
                 Math.Min(point0.X, point1.X),
                 Math.Min(point0.Y, point1.Y),
                 Math.Min(point0.Z, point1.Z));
-            return c;
         }
 
         static Coordinates CalculateMaximum(
@@ -259,11 +258,10 @@ namespace DrariMex.GalmeLio.KML
             Coordinates point1
             )
         {
-            Coordinates c = new Coordinates(
+            return new Coordinates(
                 Math.Max(point0.X, point1.X),
                 Math.Max(point0.Y, point1.Y),
                 Math.Max(point0.Z, point1.Z));
-            return c;
         }
     }
 }
