@@ -14,13 +14,13 @@ namespace DrariMex.GalmeLio.KML
     {
         public DateTime() { }
 
-        public DateTime(System.DateTime dt) {
-            Date = dt;
+        public DateTime(System.DateTime date) {
+            Date = date;
         }
 
-        public DateTime(System.DateTime dt, DateTimeMode m) {
-            Date = dt;
-            Mode = m;
+        public DateTime(System.DateTime date, DateTimeMode mode) {
+            Date = date;
+            Mode = mode;
         }
 
         //------------------------------------------------------
