@@ -350,19 +350,19 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Advancing an sz iterator reinterprets it as its tb base and delegates to
-    /// AdvanceIteratorBase, then returns the original pointer, so AdvanceIterator(p) yields p
+    /// Initializing an sz iterator reinterprets it as its tb base and delegates to
+    /// InitIteratorBase, then returns the original pointer, so InitIterator(p) yields p
     /// again.
     /// </summary>
-    internal static unsafe std.sz* AdvanceIterator(std.sz* self)
+    internal static unsafe std.sz* InitIterator(std.sz* self)
     {
-        AdvanceIteratorBase((std.tb*)self);
+        InitIteratorBase((std.tb*)self);
         return self;
     }
 
-    internal static unsafe std.ta* AdvanceIterator(std.ta* self)
+    internal static unsafe std.ta* InitIterator(std.ta* self)
     {
-        AdvanceIteratorBase((std.tc*)self);
+        InitIteratorBase((std.tc*)self);
         return self;
     }
 
@@ -371,13 +371,13 @@ internal partial class Module1
     /// address; each cast reuses that address, so the layout of every iterator here must begin with
     /// its base.
     /// </summary>
-    internal static unsafe std.tb* AdvanceIteratorBase(std.tb* self)
+    internal static unsafe std.tb* InitIteratorBase(std.tb* self)
     {
         ResetIteratorBase((std._Iterator_base_aux*)self);
         return self;
     }
 
-    internal static unsafe std.tc* AdvanceIteratorBase(std.tc* self)
+    internal static unsafe std.tc* InitIteratorBase(std.tc* self)
     {
         ResetIteratorBase((std._Iterator_base_aux*)self);
         return self;
@@ -419,14 +419,14 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// After the copy, ReleaseShapeReference registers self with the new shape through
-    /// LinkSharedObj when the shape is non-null; a null source leaves self null and no link is
-    /// made.
+    /// After the copy, AttachMappedVertexAttributeHandle registers self with the new shape
+    /// through LinkSharedObj when the shape is non-null; a null source leaves self null and no
+    /// link is made.
     /// </summary>
     internal static unsafe IgHandle* Assign(IgHandle* self, IgHandle* source)
     {
         *(MappedVertexAttributeShapeGL**)self = *(MappedVertexAttributeShapeGL**)source;
-        ReleaseShapeReference(self, *(MappedVertexAttributeShapeGL**)self);
+        AttachMappedVertexAttributeHandle(self, *(MappedVertexAttributeShapeGL**)self);
         return self;
     }
 
@@ -560,25 +560,25 @@ internal partial class Module1
     /// The vk, vl, vn and vo iterators repeat the sz and tb pattern: cast to the base, then reset
     /// its aux part.
     /// </summary>
-    internal static unsafe std.vk* AdvanceIterator(std.vk* self)
+    internal static unsafe std.vk* InitIterator(std.vk* self)
     {
-        AdvanceIteratorBase((std.vn*)self);
+        InitIteratorBase((std.vn*)self);
         return self;
     }
 
-    internal static unsafe std.vl* AdvanceIterator(std.vl* self)
+    internal static unsafe std.vl* InitIterator(std.vl* self)
     {
-        AdvanceIteratorBase((std.vo*)self);
+        InitIteratorBase((std.vo*)self);
         return self;
     }
 
-    internal static unsafe std.vn* AdvanceIteratorBase(std.vn* self)
+    internal static unsafe std.vn* InitIteratorBase(std.vn* self)
     {
         ResetIteratorBase((std._Iterator_base_aux*)self);
         return self;
     }
 
-    internal static unsafe std.vo* AdvanceIteratorBase(std.vo* self)
+    internal static unsafe std.vo* InitIteratorBase(std.vo* self)
     {
         ResetIteratorBase((std._Iterator_base_aux*)self);
         return self;
@@ -594,7 +594,7 @@ internal partial class Module1
     /// This is called right after the copy in the IgHandle Assign; for a non-null shape it calls
     /// LinkSharedObj with self, and for null it does nothing.
     /// </summary>
-    internal static unsafe void ReleaseShapeReference(IgHandle* self, MappedVertexAttributeShapeGL* shape)
+    internal static unsafe void AttachMappedVertexAttributeHandle(IgHandle* self, MappedVertexAttributeShapeGL* shape)
     {
         if (shape != null)
         {
@@ -749,13 +749,13 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe std.vp* AdvanceIterator(std.vp* self)
+    internal static unsafe std.vp* InitIterator(std.vp* self)
     {
-        AdvanceIteratorBase((std.vs*)self);
+        InitIteratorBase((std.vs*)self);
         return self;
     }
 
-    internal static unsafe std.vs* AdvanceIteratorBase(std.vs* self)
+    internal static unsafe std.vs* InitIteratorBase(std.vs* self)
     {
         ResetIteratorBase((std._Iterator_base_aux*)self);
         return self;

@@ -31,11 +31,11 @@ internal partial class Module1 {
         qux(_Ptr, _Val);
     }
     /// <summary>
-    /// CombineMode values are copied by AllocateCopyCombineMode below, whose in-place construction
+    /// CombineMode values are copied by ConstructCombineMode below, whose in-place construction
     /// is shown, and not by a three-letter helper.
     /// </summary>
     internal static unsafe void CopyCombineMode(std.tk* allocator, TexEnvCombineGL.CombineMode* _Ptr, TexEnvCombineGL.CombineMode* _Val) {
-        AllocateCopyCombineMode(_Ptr, _Val);
+        ConstructCombineMode(_Ptr, _Val);
     }
     internal static unsafe void CopyIt(std.to* allocator, ElementHandle* _Ptr, ElementHandle* _Val) {
         quz(_Ptr, _Val);
@@ -63,10 +63,10 @@ internal partial class Module1 {
     }
     /// <summary>
     /// ObjectType values are copied the same in-place way as CombineMode, through
-    /// AllocateCopyObjectType below.
+    /// ConstructObjectType below.
     /// </summary>
     internal static unsafe void CopyObjectType(std.acy* allocator, SceneThing.ObjectType* _Ptr, SceneThing.ObjectType* _Val) {
-        AllocateCopyObjectType(_Ptr, _Val);
+        ConstructObjectType(_Ptr, _Val);
     }
     internal static unsafe void CopyRp(std.adc* allocator, SharedRef* _Ptr, SharedRef* _Val) {
         qvi(_Ptr, _Val);
@@ -576,7 +576,7 @@ internal partial class Module1 {
     /// and the value is written only when the returned address is not null, so a null result leaves
     /// the memory untouched. The 4 must match the size of one CombineMode.
     /// </summary>
-    internal static unsafe void AllocateCopyCombineMode(TexEnvCombineGL.CombineMode* _Ptr, TexEnvCombineGL.CombineMode* _Val) {
+    internal static unsafe void ConstructCombineMode(TexEnvCombineGL.CombineMode* _Ptr, TexEnvCombineGL.CombineMode* _Val) {
         var memory = PlacementNew(4ul, _Ptr);
         var target = (TexEnvCombineGL.CombineMode*)memory;
         if (target != null) {
@@ -587,7 +587,7 @@ internal partial class Module1 {
     /// Same in-place copy for ObjectType, with the same 4-byte size and the same null check before
     /// the write.
     /// </summary>
-    internal static unsafe void AllocateCopyObjectType(SceneThing.ObjectType* _Ptr, SceneThing.ObjectType* _Val) {
+    internal static unsafe void ConstructObjectType(SceneThing.ObjectType* _Ptr, SceneThing.ObjectType* _Val) {
         var memory = PlacementNew(4ul, _Ptr);
         var target = (SceneThing.ObjectType*)memory;
         if (target != null) {

@@ -3,7 +3,7 @@
  * entry points for tearing down, allocating, sizing and walking their containers. The owner
  * helpers reinterpret a typed object pointer as a SharedObj and pass it, with the holder's
  * address, to LinkSharedObj or ClearSharedObjData, skipping null. Holder records such as WidthTag
- * keep the held pointer in their first pointer-sized slot: the Zero methods write that slot and
+ * keep the held pointer in their first pointer-sized slot: the Set methods write that slot and
  * then link, the Release methods read it back and unlink, and the getters only read it. Most other
  * methods cast a pointer to another view of the same memory and forward to one routine, returning
  * the first argument so calls can be chained.
@@ -84,7 +84,7 @@ internal partial class Module1
     /// hold. With obj null the slot becomes null and SetOwnerSs makes no link. Returns the same
     /// holder so the call can be chained.
     /// </summary>
-    internal static unsafe Graphics.WidthTag* ZeroAbc(Graphics.WidthTag* i, Graphics.SamplerState* obj)
+    internal static unsafe Graphics.WidthTag* SetAbc(Graphics.WidthTag* i, Graphics.SamplerState* obj)
     {
         *((Graphics.SamplerState**) i) = obj;
         SetOwnerSs(i, *((Graphics.SamplerState**) i));
@@ -120,11 +120,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Same scheme as ZeroAbc, for a ModeRef holding a PassState through SetOwnerSv. Example:
-    /// ZeroAbd(m, p) leaves *(PassState**)m equal to p and returns m; a later ReleaseAbd(m) passes
+    /// Same scheme as SetAbc, for a ModeRef holding a PassState through SetOwnerSv. Example:
+    /// SetAbd(m, p) leaves *(PassState**)m equal to p and returns m; a later ReleaseAbd(m) passes
     /// p to ClearOwnerSv.
     /// </summary>
-    internal static unsafe Graphics.ModeRef* ZeroAbd(Graphics.ModeRef* i, Graphics.PassState* obj)
+    internal static unsafe Graphics.ModeRef* SetAbd(Graphics.ModeRef* i, Graphics.PassState* obj)
     {
         *((Graphics.PassState**) i) = obj;
         SetOwnerSv(i, *((Graphics.PassState**) i));
@@ -161,7 +161,7 @@ internal partial class Module1
     /// Same scheme for a FaceRef holding a ProgramHandle: the slot is written first, then linked
     /// through SetOwnerSy. A null handle stores null and makes no link.
     /// </summary>
-    internal static unsafe Graphics.FaceRef* ZeroAbe(Graphics.FaceRef* i, Graphics.ProgramHandle* obj)
+    internal static unsafe Graphics.FaceRef* SetAbe(Graphics.FaceRef* i, Graphics.ProgramHandle* obj)
     {
         *((Graphics.ProgramHandle**) i) = obj;
         SetOwnerSy(i, *((Graphics.ProgramHandle**) i));
@@ -677,7 +677,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Called by ZeroAbc with the value just stored in the WidthTag slot. ClearOwnerSs is its
+    /// Called by SetAbc with the value just stored in the WidthTag slot. ClearOwnerSs is its
     /// counterpart from ReleaseAbc.
     /// </summary>
     internal static unsafe void SetOwnerSs(Graphics.WidthTag* i, Graphics.SamplerState* ptr)
@@ -697,7 +697,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Called by ZeroAbd. ClearOwnerSv is reached from ReleaseAbd.
+    /// Called by SetAbd. ClearOwnerSv is reached from ReleaseAbd.
     /// </summary>
     internal static unsafe void SetOwnerSv(Graphics.ModeRef* i, Graphics.PassState* ptr)
     {
@@ -716,7 +716,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Called by ZeroAbe. ClearOwnerSy is reached from ReleaseAbe.
+    /// Called by SetAbe. ClearOwnerSy is reached from ReleaseAbe.
     /// </summary>
     internal static unsafe void SetOwnerSy(Graphics.FaceRef* i, Graphics.ProgramHandle* ptr)
     {
