@@ -82,29 +82,29 @@ return (i != 0);
 [return: MarshalAs(UnmanagedType.U1)]
 internal static bool ShouldSkipDllMainWork()
 {
-int k;
+int hasDllMainReason;
 if (__native_dllmain_reason == unchecked((uint)(-1)))
 {
-k = 0;
+hasDllMainReason = 0;
 }
 else
 {
-k = 1;
+hasDllMainReason = 1;
 }
-if (0 == k)
+if (0 == hasDllMainReason)
 {
 return true;
 }
-int m;
+int hasVcclritReason;
 if (__native_vcclrit_reason == unchecked((uint)(-1)))
 {
-m = 0;
+hasVcclritReason = 0;
 }
 else
 {
-m = 1;
+hasVcclritReason = 1;
 }
-if (m != 0)
+if (hasVcclritReason != 0)
 {
 return true;
 }
@@ -155,21 +155,21 @@ return startupComplete;
 }
 
 /// <summary>
-/// progressCounterB must be nonzero for OnDomainUnload to do any work, so clearing it disables that
+/// appExitCount must be nonzero for OnDomainUnload to do any work, so clearing it disables that
 /// handler's body.
 /// </summary>
 internal static void ResetAppExitCount()
 {
-progressCounterB = 0;
+appExitCount = 0;
 }
 
 /// <summary>
-/// progressCounterA is the once-only latch in OnDomainUnload. Resetting it to 0 lets the next
+/// exitHandled is the once-only latch in OnDomainUnload. Resetting it to 0 lets the next
 /// unload event run the exit path again.
 /// </summary>
 internal static void ResetExitHandledFlag()
 {
-progressCounterA = 0;
+exitHandled = 0;
 }
 
 internal static void ClearStartupFlag()
@@ -245,15 +245,15 @@ return 0;
 [PrePrepareMethod]
 internal static void OnDomainUnload(object source, EventArgs arguments)
 {
-// Runs only when progressCounterB is nonzero and this is the first call, because Exchange returns
+// Runs only when appExitCount is nonzero and this is the first call, because Exchange returns
 // the old 0 just once. After the count is decremented, only the caller that brings it to 0
 // uninitializes the default domain. For example, a count of 2 drops to 1: the callback runs but
 // the domain stays.
-if ((0 != progressCounterB) && (0 == Interlocked.Exchange(ref progressCounterA, 1)))
+if ((0 != appExitCount) && (0 == Interlocked.Exchange(ref exitHandled, 1)))
 {
-bool i = 0 == Interlocked.Decrement(ref appDomainReferenceCount);
+bool lastReference = 0 == Interlocked.Decrement(ref appDomainReferenceCount);
 _app_exit_callback();
-if (i)
+if (lastReference)
 {
 UninitializeDefaultDomain();
 }
@@ -268,9 +268,9 @@ internal unsafe static void OnUnloadCleanup(LanguageSupport* i, Exception innerE
 // chained onto innerException rather than left to escape.
 try
 {
-bool m = (0 == Interlocked.Decrement(ref appDomainReferenceCount));
+bool lastReference = (0 == Interlocked.Decrement(ref appDomainReferenceCount));
 RunAppExitCallback();
-if (m)
+if (lastReference)
 {
 UninitializeDefaultDomain();
 }
@@ -464,20 +464,20 @@ return i;
 [DebuggerStepThrough]
 internal unsafe static ValueType GetValueTypeHandle()
 {
-// Returns null when threadContext is unset. Otherwise it rebuilds the GCHandle from threadContext
-// and returns that handle boxed as a ValueType.
-if (threadContext == null)
+// Returns null when lockObjectHandle is unset. Otherwise it rebuilds the GCHandle from
+// lockObjectHandle and returns that handle boxed as a ValueType.
+if (lockObjectHandle == null)
 {
 return null;
 }
-IntPtr intPtr = new IntPtr(threadContext);
+IntPtr intPtr = new IntPtr(lockObjectHandle);
 return (ValueType)GCHandle.FromIntPtr(intPtr);
 }
 
 [DebuggerStepThrough]
 internal unsafe static void SetValueTypeHandle(object value)
 {
-threadContext = null;
+lockObjectHandle = null;
 StoreLockObject(value);
 }
 
@@ -501,16 +501,16 @@ return (i != 0);
 internal unsafe static void EnsureLockObject()
 {
 // The first call creates the lock object and resets the depth to 0. Every call then adds one, so
-// the first call leaves threadIndex at 1. Each call must be matched by DecrementLockDepth or
+// the first call leaves lockDepth at 1. Each call must be matched by DecrementLockDepth or
 // ReleaseLockDepth.
 if (!HasLockObject())
 {
 object value = new object();
-threadContext = null;
+lockObjectHandle = null;
 StoreLockObject(value);
-threadIndex = 0;
+lockDepth = 0;
 }
-threadIndex = threadIndex + 1;
+lockDepth = lockDepth + 1;
 }
 
 [DebuggerStepThrough]
@@ -518,8 +518,8 @@ internal static void DecrementLockDepth()
 {
 // The lock object is destroyed only when the depth reaches 0. For example, two ensures followed by
 // one decrement leave the depth at 1, and the object stays.
-threadIndex = threadIndex + -1;
-if (threadIndex == 0)
+lockDepth = lockDepth + -1;
+if (lockDepth == 0)
 {
 DestroyLockObject();
 }
@@ -578,8 +578,8 @@ return HasLockObject();
 [DebuggerStepThrough]
 internal static void ReleaseLockDepth()
 {
-threadIndex = threadIndex + -1;
-if (threadIndex == 0)
+lockDepth = lockDepth + -1;
+if (lockDepth == 0)
 {
 DestroyLockObject();
 }
