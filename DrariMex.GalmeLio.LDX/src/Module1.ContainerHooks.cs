@@ -19,8 +19,7 @@ internal partial class Module1 {
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool ReadAttribute(SerializationManager* manager, sbyte* attributeName, SegmentRecord.MatrixType* attributeValue) {
-        var result = knd(manager, attributeName, (int*)attributeValue);
-        return result;
+        return knd(manager, attributeName, (int*)attributeValue);
     }
     /// <summary>
     /// The copy hooks never read their allocator argument. Only the destination address and the
@@ -104,48 +103,39 @@ internal partial class Module1 {
     /// there first.
     /// </summary>
     internal static unsafe ScissorRecord* LoadAhh(SignalSlot* slot) {
-        var result = *(ScissorRecord**)slot;
-        return result;
+        return *(ScissorRecord**)slot;
     }
     internal static unsafe FogRecord* LoadAhk(TimerSlot* slot) {
-        var result = *(FogRecord**)slot;
-        return result;
+        return *(FogRecord**)slot;
     }
     internal static unsafe DecalRecord* LoadAhn(ChannelSlot* slot) {
-        var result = *(DecalRecord**)slot;
-        return result;
+        return *(DecalRecord**)slot;
     }
     /// <summary>
     /// The three Allocate variants differ only in which call supplies the class info; ClassInfoToId
     /// turns that result into an Identifier pointer.
     /// </summary>
     internal static unsafe Identifier* AllocateId() {
-        var result = ClassInfoToId(pza());
-        return result;
+        return ClassInfoToId(pza());
     }
     /// <summary>
     /// LoadRi and ClearRi touch the same leading field of a RegionRef, so after ClearRi(r),
     /// LoadRi(r) returns null.
     /// </summary>
     internal static unsafe ColorBlock* LoadRi(RegionRef* slot) {
-        var result = *(ColorBlock**)slot;
-        return result;
+        return *(ColorBlock**)slot;
     }
     internal static unsafe Identifier* AllocateIdFromPool() {
-        var result = ClassInfoToId(pzp());
-        return result;
+        return ClassInfoToId(pzp());
     }
     internal static unsafe DepthBlock* LoadAdq(RangeRef* slot) {
-        var result = *(DepthBlock**)slot;
-        return result;
+        return *(DepthBlock**)slot;
     }
     internal static unsafe Identifier* AllocateIdFromSource() {
-        var result = ClassInfoToId(qae());
-        return result;
+        return ClassInfoToId(qae());
     }
     internal static unsafe StencilBlock* LoadAdt(NodeRef* slot) {
-        var result = *(StencilBlock**)slot;
-        return result;
+        return *(StencilBlock**)slot;
     }
     /// <summary>
     /// Only writes null into the stored pointer; the ColorBlock it pointed to is not released here.
@@ -206,8 +196,7 @@ internal partial class Module1 {
     /// of the std.fi iterator through qzj.
     /// </summary>
     internal static unsafe ColorRamp* ToFirstNode(std.fi* _It) {
-        var result = FirstFromIterator(_It, default(std._Different_checked_iterator_base_type_tag));
-        return result;
+        return FirstFromIterator(_It, default(std._Different_checked_iterator_base_type_tag));
     }
     /// <summary>
     /// Dereferences _Src and stores that node pointer into _Dest, so _Src must not be null,
@@ -249,8 +238,7 @@ internal partial class Module1 {
     /// iterators.
     /// </summary>
     internal static unsafe GlyphRecord* ToSecondNode(std.fk* _It) {
-        var result = SecondFromIterator(_It, default(std._Different_checked_iterator_base_type_tag));
-        return result;
+        return SecondFromIterator(_It, default(std._Different_checked_iterator_base_type_tag));
     }
     internal static unsafe void AssignSecondNode(std.fk* _Dest, GlyphRecord** _Src) {
         qwh(_Dest, *_Src);
@@ -284,8 +272,7 @@ internal partial class Module1 {
         return hash;
     }
     internal static unsafe PathSegment* ToThirdNode(std.fl* _It) {
-        var result = ThirdFromIterator(_It, default(std._Different_checked_iterator_base_type_tag));
-        return result;
+        return ThirdFromIterator(_It, default(std._Different_checked_iterator_base_type_tag));
     }
     /// <summary>
     /// Copies the pointer that _Src holds into _Dest through qwl, just as AssignFirstNode and
@@ -300,12 +287,10 @@ internal partial class Module1 {
     /// null.
     /// </summary>
     internal static unsafe std.StdStringHandle* DerefFq(std.StdStringHandle** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe TexEnvCombineGL.CombineMode* DerefCombineMode(TexEnvCombineGL.CombineMode** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     /// <summary>
     /// The move hooks ignore both tags and pass the half-open range [_First, _Last), the
@@ -313,196 +298,153 @@ internal partial class Module1 {
     /// that helper.
     /// </summary>
     internal static unsafe TexEnvCombineGL.CombineMode* MoveCombineModeRange(TexEnvCombineGL.CombineMode* _First, TexEnvCombineGL.CombineMode* _Last, TexEnvCombineGL.CombineMode* _Dest, std.tk* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qwr(_First, _Last, _Dest, _Al);
-        return result;
+        return qwr(_First, _Last, _Dest, _Al);
     }
     internal static unsafe int* DerefInt(int** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     /// <summary>
     /// Same forwarding shape for int elements, with std.tg as the allocator type.
     /// </summary>
     internal static unsafe int* MoveIntRange(int* _First, int* _Last, int* _Dest, std.tg* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qwt(_First, _Last, _Dest, _Al);
-        return result;
+        return qwt(_First, _Last, _Dest, _Al);
     }
     internal static unsafe ElementHandle* DerefIt(ElementHandle** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe ElementHandle* MoveItRange(ElementHandle* _First, ElementHandle* _Last, ElementHandle* _Dest, std.to* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qwu(_First, _Last, _Dest, _Al);
-        return result;
+        return qwu(_First, _Last, _Dest, _Al);
     }
     internal static unsafe SegmentRecord* DerefEl(SegmentRecord** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe SegmentRecord* MoveElRange(SegmentRecord* _First, SegmentRecord* _Last, SegmentRecord* _Dest, std.tr* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qww(_First, _Last, _Dest, _Al);
-        return result;
+        return qww(_First, _Last, _Dest, _Al);
     }
     internal static unsafe FaceHandle* DerefFu(FaceHandle** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe FaceHandle* MoveFuRange(FaceHandle* _First, FaceHandle* _Last, FaceHandle* _Dest, std.tu* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qwy(_First, _Last, _Dest, _Al);
-        return result;
+        return qwy(_First, _Last, _Dest, _Al);
     }
     internal static unsafe IndexHandle* DerefKf(IndexHandle** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe IndexHandle* MoveKfRange(IndexHandle* _First, IndexHandle* _Last, IndexHandle* _Dest, std.tx* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qxa(_First, _Last, _Dest, _Al);
-        return result;
+        return qxa(_First, _Last, _Dest, _Al);
     }
     internal static unsafe BuildingGeometryHandle* DerefMo(BuildingGeometryHandle** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe BuildingGeometryHandle* MoveMoRange(BuildingGeometryHandle* _First, BuildingGeometryHandle* _Last, BuildingGeometryHandle* _Dest, std.afm* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qxc(_First, _Last, _Dest, _Al);
-        return result;
+        return qxc(_First, _Last, _Dest, _Al);
     }
     internal static unsafe BuildingObjectHandle* DerefMl(BuildingObjectHandle** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe BuildingObjectHandle* MoveMlRange(BuildingObjectHandle* _First, BuildingObjectHandle* _Last, BuildingObjectHandle* _Dest, std.afp* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qxe(_First, _Last, _Dest, _Al);
-        return result;
+        return qxe(_First, _Last, _Dest, _Al);
     }
     internal static unsafe IgHandle* DerefIg(IgHandle** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe IgHandle* MoveIgRange(IgHandle* _First, IgHandle* _Last, IgHandle* _Dest, std.acq* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qxg(_First, _Last, _Dest, _Al);
-        return result;
+        return qxg(_First, _Last, _Dest, _Al);
     }
     internal static unsafe HqHandle* DerefHq(HqHandle** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe HqHandle* MoveHqRange(HqHandle* _First, HqHandle* _Last, HqHandle* _Dest, std.acu* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qxi(_First, _Last, _Dest, _Al);
-        return result;
+        return qxi(_First, _Last, _Dest, _Al);
     }
     /// <summary>
     /// ObjectType iterators unwrap like all the other plain pointers here.
     /// </summary>
     internal static unsafe SceneThing.ObjectType* DerefObjectType(SceneThing.ObjectType** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe SceneThing.ObjectType* MoveObjectTypeRange(SceneThing.ObjectType* _First, SceneThing.ObjectType* _Last, SceneThing.ObjectType* _Dest, std.acy* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qxk(_First, _Last, _Dest, _Al);
-        return result;
+        return qxk(_First, _Last, _Dest, _Al);
     }
     internal static unsafe SharedRef* DerefRp(SharedRef** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     /// <summary>
     /// SharedRef ranges move through qxm; the tags play no part in the call.
     /// </summary>
     internal static unsafe SharedRef* MoveRpRange(SharedRef* _First, SharedRef* _Last, SharedRef* _Dest, std.adc* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qxm(_First, _Last, _Dest, _Al);
-        return result;
+        return qxm(_First, _Last, _Dest, _Al);
     }
     internal static unsafe IpHandle* DerefIp(IpHandle** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe IpHandle* MoveIpRange(IpHandle* _First, IpHandle* _Last, IpHandle* _Dest, std.afs* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qxo(_First, _Last, _Dest, _Al);
-        return result;
+        return qxo(_First, _Last, _Dest, _Al);
     }
     internal static unsafe TextureRef* DerefRw(TextureRef** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe TextureRef* MoveRwRange(TextureRef* _First, TextureRef* _Last, TextureRef* _Dest, std.abr* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qxq(_First, _Last, _Dest, _Al);
-        return result;
+        return qxq(_First, _Last, _Dest, _Al);
     }
     internal static unsafe MaterialRef* DerefRz(MaterialRef** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe MaterialRef* MoveRzRange(MaterialRef* _First, MaterialRef* _Last, MaterialRef* _Dest, std.abu* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qxs(_First, _Last, _Dest, _Al);
-        return result;
+        return qxs(_First, _Last, _Dest, _Al);
     }
     internal static unsafe NodeRef2* DerefSc(NodeRef2** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe NodeRef2* MoveScRange(NodeRef2* _First, NodeRef2* _Last, NodeRef2* _Dest, std.abx* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qxu(_First, _Last, _Dest, _Al);
-        return result;
+        return qxu(_First, _Last, _Dest, _Al);
     }
     internal static unsafe GroupRef* DerefSg(GroupRef** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe GroupRef* MoveSgRange(GroupRef* _First, GroupRef* _Last, GroupRef* _Dest, std.aca* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qxw(_First, _Last, _Dest, _Al);
-        return result;
+        return qxw(_First, _Last, _Dest, _Al);
     }
     internal static unsafe ViewRef* DerefSj(ViewRef** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe ViewRef* MoveSjRange(ViewRef* _First, ViewRef* _Last, ViewRef* _Dest, std.acd* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qxy(_First, _Last, _Dest, _Al);
-        return result;
+        return qxy(_First, _Last, _Dest, _Al);
     }
     internal static unsafe BufferRef2* DerefSp(BufferRef2** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe BufferRef2* MoveSpRange(BufferRef2* _First, BufferRef2* _Last, BufferRef2* _Dest, std.ach* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qya(_First, _Last, _Dest, _Al);
-        return result;
+        return qya(_First, _Last, _Dest, _Al);
     }
     internal static unsafe aab* DerefAab(aab** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe aab* MoveAabRange(aab* _First, aab* _Last, aab* _Dest, std.afv* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qyc(_First, _Last, _Dest, _Al);
-        return result;
+        return qyc(_First, _Last, _Dest, _Al);
     }
     internal static unsafe Identifier* DerefId(Identifier** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     /// <summary>
     /// Identifier ranges move through qye with the allocator passed along unchanged.
     /// </summary>
     internal static unsafe Identifier* MoveIdRange(Identifier* _First, Identifier* _Last, Identifier* _Dest, std.afy* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = qye(_First, _Last, _Dest, _Al);
-        return result;
+        return qye(_First, _Last, _Dest, _Al);
     }
     /// <summary>
     /// Goes through UnwrapFirstNode with an _Unchanged tag, which returns *_It, so the result is
     /// the node pointer stored at _It.
     /// </summary>
     internal static unsafe ColorRamp* FirstNodeOfIterator(ColorRamp** _It) {
-        var result = UnwrapFirstNode(_It, default(std._Unchanged_checked_iterator_base_type_tag));
-        return result;
+        return UnwrapFirstNode(_It, default(std._Unchanged_checked_iterator_base_type_tag));
     }
     /// <summary>
     /// Returns the caller's category pointer unchanged. The range pointers are never read, so the
     /// result depends only on the argument types.
     /// </summary>
     internal static unsafe std.random_access_iterator_tag* RandomAccessTagFirst(std.random_access_iterator_tag* _Category, ColorRamp** _First, ColorRamp** _Last) {
-        var result = _Category;
-        return result;
+        return _Category;
     }
     /// <summary>
     /// Returns a default tag without reading either pointer, so only the type of the result matters
@@ -513,27 +455,23 @@ internal partial class Module1 {
         return tag;
     }
     internal static unsafe GlyphRecord* SecondNodeOfIterator(GlyphRecord** _It) {
-        var result = UnwrapSecondNode(_It, default(std._Unchanged_checked_iterator_base_type_tag));
-        return result;
+        return UnwrapSecondNode(_It, default(std._Unchanged_checked_iterator_base_type_tag));
     }
     /// <summary>
     /// Same pass-through of the category pointer for GlyphRecord pointer ranges.
     /// </summary>
     internal static unsafe std.random_access_iterator_tag* RandomAccessTagSecond(std.random_access_iterator_tag* _Category, GlyphRecord** _First, GlyphRecord** _Last) {
-        var result = _Category;
-        return result;
+        return _Category;
     }
     internal static unsafe std._Nonscalar_ptr_iterator_tag NonscalarTagSecond(GlyphRecord** _First, GlyphRecord** _Last) {
         var tag = default(std._Nonscalar_ptr_iterator_tag);
         return tag;
     }
     internal static unsafe PathSegment* ThirdNodeOfIterator(PathSegment** _It) {
-        var result = UnwrapThirdNode(_It, default(std._Unchanged_checked_iterator_base_type_tag));
-        return result;
+        return UnwrapThirdNode(_It, default(std._Unchanged_checked_iterator_base_type_tag));
     }
     internal static unsafe std.random_access_iterator_tag* RandomAccessTagThird(std.random_access_iterator_tag* _Category, PathSegment** _First, PathSegment** _Last) {
-        var result = _Category;
-        return result;
+        return _Category;
     }
     internal static unsafe std._Nonscalar_ptr_iterator_tag NonscalarTagThird(PathSegment** _First, PathSegment** _Last) {
         var tag = default(std._Nonscalar_ptr_iterator_tag);
@@ -618,18 +556,15 @@ internal partial class Module1 {
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsSameFirst(ColorRamp* left, ColorRamp* right) {
-        var result = AreIdsEqual((Identifier*)left, (Identifier*)right);
-        return result;
+        return AreIdsEqual((Identifier*)left, (Identifier*)right);
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsSameSecond(GlyphRecord* left, GlyphRecord* right) {
-        var result = AreStringsEqual((std.StdStringHandle*)left, (std.StdStringHandle*)right);
-        return result;
+        return AreStringsEqual((std.StdStringHandle*)left, (std.StdStringHandle*)right);
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsSameThird(PathSegment* left, PathSegment* right) {
-        var result = AreStringsEqual((std.StdStringHandle*)left, (std.StdStringHandle*)right);
-        return result;
+        return AreStringsEqual((std.StdStringHandle*)left, (std.StdStringHandle*)right);
     }
     /// <summary>
     /// Node copy hooks pass only the destination and source to the per-type helper; the allocator
@@ -662,16 +597,13 @@ internal partial class Module1 {
     /// taken from the std.fi iterator by qzj.
     /// </summary>
     internal static unsafe ColorRamp* FirstFromIterator(std.fi* _It, std._Different_checked_iterator_base_type_tag _Ignored) {
-        var result = qzj(_It);
-        return result;
+        return qzj(_It);
     }
     internal static unsafe GlyphRecord* SecondFromIterator(std.fk* _It, std._Different_checked_iterator_base_type_tag _Ignored) {
-        var result = qzk(_It);
-        return result;
+        return qzk(_It);
     }
     internal static unsafe PathSegment* ThirdFromIterator(std.fl* _It, std._Different_checked_iterator_base_type_tag _Ignored) {
-        var result = qzl(_It);
-        return result;
+        return qzl(_It);
     }
     /// <summary>
     /// Passes both handles to MoveFq, which in turn passes them unchanged to SwapStrings. Neither
@@ -684,40 +616,33 @@ internal partial class Module1 {
     /// Returns the category pointer as given; _It is never read.
     /// </summary>
     internal static unsafe std.random_access_iterator_tag* RandomAccessTagInt(std.random_access_iterator_tag* _Category, int** _It) {
-        var result = _Category;
-        return result;
+        return _Category;
     }
     /// <summary>
     /// The _Unchanged tag marks the stored pointer as already being the node pointer, so it is
     /// returned without any conversion.
     /// </summary>
     internal static unsafe ColorRamp* UnwrapFirstNode(ColorRamp** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe GlyphRecord* UnwrapSecondNode(GlyphRecord** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     internal static unsafe PathSegment* UnwrapThirdNode(PathSegment** _It, std._Unchanged_checked_iterator_base_type_tag _Ignored) {
-        var result = *_It;
-        return result;
+        return *_It;
     }
     /// <summary>
     /// Moves a ColorRamp range through rai. As with the other move hooks, the tag arguments only
     /// pick this overload.
     /// </summary>
     internal static unsafe ColorRamp* MoveFirstRange(ColorRamp* _First, ColorRamp* _Last, ColorRamp* _Dest, std.akd* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = rai(_First, _Last, _Dest, _Al);
-        return result;
+        return rai(_First, _Last, _Dest, _Al);
     }
     internal static unsafe GlyphRecord* MoveSecondRange(GlyphRecord* _First, GlyphRecord* _Last, GlyphRecord* _Dest, std.akh* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = rak(_First, _Last, _Dest, _Al);
-        return result;
+        return rak(_First, _Last, _Dest, _Al);
     }
     internal static unsafe PathSegment* MoveThirdRange(PathSegment* _First, PathSegment* _Last, PathSegment* _Dest, std.akl* _Al, std._Undefined_move_tag _MoveTag, std._Range_checked_iterator_tag _RangeTag) {
-        var result = ram(_First, _Last, _Dest, _Al);
-        return result;
+        return ram(_First, _Last, _Dest, _Al);
     }
     /// <summary>
     /// Each Release hook calls its Delete method with flags 0. The element is torn down, but its
@@ -752,8 +677,7 @@ internal partial class Module1 {
         if ((flags & 1u) != 0u) {
             delete((void*)block);
         }
-        var result = (void*)block;
-        return result;
+        return (void*)block;
     }
     /// <summary>
     /// Same teardown-then-optional-free order as DeleteAjd, with pzg doing the teardown.
@@ -763,16 +687,14 @@ internal partial class Module1 {
         if ((flags & 1u) != 0u) {
             delete((void*)block);
         }
-        var result = (void*)block;
-        return result;
+        return (void*)block;
     }
     internal static unsafe void* DeleteAjh(std.ajh* block, uint flags) {
         pzv(block);
         if ((flags & 1u) != 0u) {
             delete((void*)block);
         }
-        var result = (void*)block;
-        return result;
+        return (void*)block;
     }
     /// <summary>
     /// Same pattern for ColorRamp: ola always runs, and delete runs only when bit 0 is set. Through
@@ -783,16 +705,14 @@ internal partial class Module1 {
         if ((flags & 1u) != 0u) {
             delete((void*)block);
         }
-        var result = (void*)block;
-        return result;
+        return (void*)block;
     }
     internal static unsafe void* DeleteSecond(GlyphRecord* block, uint flags) {
         olc(block);
         if ((flags & 1u) != 0u) {
             delete((void*)block);
         }
-        var result = (void*)block;
-        return result;
+        return (void*)block;
     }
     /// <summary>
     /// PathSegment blocks follow the same rule, with oll as the teardown.
@@ -802,8 +722,7 @@ internal partial class Module1 {
         if ((flags & 1u) != 0u) {
             delete((void*)block);
         }
-        var result = (void*)block;
-        return result;
+        return (void*)block;
     }
     /// <summary>
     /// Passes both handles straight to SwapStrings, so SwapFq and MoveFq have the same effect.
@@ -816,8 +735,7 @@ internal partial class Module1 {
     /// _Different tag.
     /// </summary>
     internal static unsafe ColorRamp* FirstFromFm(std.fm* _It) {
-        var result = rbg(_It, default(std._Different_checked_iterator_base_type_tag));
-        return result;
+        return rbg(_It, default(std._Different_checked_iterator_base_type_tag));
     }
     /// <summary>
     /// Reads neither argument; the type of the default tag is all the caller receives.
@@ -830,7 +748,6 @@ internal partial class Module1 {
     /// Same as FirstFromFm, for GlyphRecord pointers taken from std.fn iterators through rbh.
     /// </summary>
     internal static unsafe GlyphRecord* SecondFromFn(std.fn* _It) {
-        var result = rbh(_It, default(std._Different_checked_iterator_base_type_tag));
-        return result;
+        return rbh(_It, default(std._Different_checked_iterator_base_type_tag));
     }
 }

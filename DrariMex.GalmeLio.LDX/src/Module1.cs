@@ -643,8 +643,7 @@ return (delegate*<void*>)functionPointer.ToPointer();
 /// </summary>
 internal unsafe static void* PlacementNew(ulong size, void* _Where)
 {
-void* result = _Where;
-return result;
+return _Where;
 }
 
 internal unsafe static void delete(void* i, void* k)
@@ -659,8 +658,7 @@ return i;
 
 internal unsafe static _Container_base_aux* GetAuxContainer(_Aux_cont* i)
 {
-_Container_base_aux* result = (_Container_base_aux*)(*(long*)i);
-return result;
+return (_Container_base_aux*)(*(long*)i);
 }
 
 internal unsafe static _Container_base_aux* GetContainerBase(_Container_base_aux* i)
@@ -715,8 +713,7 @@ return num != 0;
 
 internal unsafe static uint GetIdValue(Identifier* id)
 {
-uint result = (uint)(nint)GetIdName(id);
-return result;
+return (uint)(nint)GetIdName(id);
 }
 
 [SpecialName]
@@ -745,8 +742,7 @@ ClearString((StdStringHandle*)i);
 internal unsafe static bool ReadObjectTypeAttribute(SerializationManager* manager, sbyte* attributeName, SceneThing.ObjectType* attributeValue)
 {
 // Reads the enum through an int pointer, so the enum storage must be four bytes.
-bool result = ReadIntAttribute(manager, attributeName, (int*)attributeValue);
-return result;
+return ReadIntAttribute(manager, attributeName, (int*)attributeValue);
 }
 
 internal unsafe static uint GetStringHash(StdStringHandle* str)
@@ -771,8 +767,7 @@ return result;
 [return: MarshalAs(UnmanagedType.U1)]
 internal unsafe static bool ReadCombineModeAttribute(SerializationManager* manager, sbyte* attributeName, TexEnvCombineGL.CombineMode* attributeValue)
 {
-bool result = ReadIntAttribute(manager, attributeName, (int*)attributeValue);
-return result;
+return ReadIntAttribute(manager, attributeName, (int*)attributeValue);
 }
 
 internal unsafe static string CreateStringFromChars(char* _src, ulong _count)
@@ -783,14 +778,12 @@ if (_count > 2147483647u)
 {
 throw new ArgumentOutOfRangeException("Size of string exceeds INT_MAX.");
 }
-string result = new string(_src, 0, (int)_count);
-return result;
+return new string(_src, 0, (int)_count);
 }
 
 internal unsafe static string CreateStringFromStdString(StdStringHandle* _from_obj)
 {
-string result = CreateStringFromChars(GetStringPointer(_from_obj), GetStringLength(_from_obj));
-return result;
+return CreateStringFromChars(GetStringPointer(_from_obj), GetStringLength(_from_obj));
 }
 
 internal unsafe static void ReleaseFy(FyHandle* i)
@@ -841,8 +834,7 @@ DetachSharedObjectHandle(i, (SharedObj*)(*(long*)i));
 
 internal unsafe static SharedObj* GetHqObject(HqHandle* i)
 {
-SharedObj* result = (SharedObj*)(*(long*)i);
-return result;
+return (SharedObj*)(*(long*)i);
 }
 
 [SpecialName]
@@ -885,14 +877,12 @@ DetachHzHandle(i, (ClusterRecord*)(*(long*)i));
 
 internal unsafe static ClusterRecord* GetFwObject(FwHandle* i)
 {
-ClusterRecord* result = (ClusterRecord*)(*(long*)i);
-return result;
+return (ClusterRecord*)(*(long*)i);
 }
 
 internal unsafe static ClusterRecord* GetFwTarget(FwHandle* i)
 {
-ClusterRecord* result = (ClusterRecord*)(*(long*)i);
-return result;
+return (ClusterRecord*)(*(long*)i);
 }
 
 internal unsafe static void ReleaseIg(IgHandle* i)
@@ -936,20 +926,17 @@ DetachPolygonSetHandle(i, (PolygonSet*)(*(long*)i));
 
 internal unsafe static GaHandle* AssignGaRecursive(GaHandle* i, GaHandle* other)
 {
-GaHandle* result = AssignGaRecursive(i, (PolygonSet*)(*(long*)other));
-return result;
+return AssignGaRecursive(i, (PolygonSet*)(*(long*)other));
 }
 
 internal unsafe static PolygonSet* GetGaPolygonSet(GaHandle* i)
 {
-PolygonSet* result = (PolygonSet*)(*(long*)i);
-return result;
+return (PolygonSet*)(*(long*)i);
 }
 
 internal unsafe static PolygonSet* GetGaPolygonSetPointer(GaHandle* i)
 {
-PolygonSet* result = (PolygonSet*)(*(long*)i);
-return result;
+return (PolygonSet*)(*(long*)i);
 }
 
 internal unsafe static ElementHandle* SetItImage(ElementHandle* i, ImageTexture2DGL* obj)
@@ -966,14 +953,12 @@ DetachImageTexture2DHandle(i, (ImageTexture2DGL*)(*(long*)i));
 
 internal unsafe static ImageTexture2DGL* GetItImage(ElementHandle* i)
 {
-ImageTexture2DGL* result = (ImageTexture2DGL*)(*(long*)i);
-return result;
+return (ImageTexture2DGL*)(*(long*)i);
 }
 
 internal unsafe static ImageTexture2DGL* GetItImagePointer(ElementHandle* i)
 {
-ImageTexture2DGL* result = (ImageTexture2DGL*)(*(long*)i);
-return result;
+return (ImageTexture2DGL*)(*(long*)i);
 }
 
 internal unsafe static FsHandle* SetFsThing(FsHandle* i, SceneThing* obj)
@@ -998,14 +983,12 @@ DetachSceneThingHandle(i, (SceneThing*)(*(long*)i));
 
 internal unsafe static SceneThing* GetFsThing(FsHandle* i)
 {
-SceneThing* result = (SceneThing*)(*(long*)i);
-return result;
+return (SceneThing*)(*(long*)i);
 }
 
 internal unsafe static SceneThing* GetFsThingPointer(FsHandle* i)
 {
-SceneThing* result = (SceneThing*)(*(long*)i);
-return result;
+return (SceneThing*)(*(long*)i);
 }
 
 internal unsafe static void ReleaseKf(IndexHandle* i)
@@ -1016,8 +999,7 @@ DetachTexGenHandle(i, (TexGenGL*)(*(long*)i));
 
 internal unsafe static TexGenGL* GetKfTexGen(IndexHandle* i)
 {
-TexGenGL* result = (TexGenGL*)(*(long*)i);
-return result;
+return (TexGenGL*)(*(long*)i);
 }
 
 internal unsafe static FxHandle* InitFx(FxHandle* i)
@@ -1041,14 +1023,12 @@ DetachImageHandle(i, (Image*)(*(long*)i));
 
 internal unsafe static Image* GetFxImage(FxHandle* i)
 {
-Image* result = (Image*)(*(long*)i);
-return result;
+return (Image*)(*(long*)i);
 }
 
 internal unsafe static Image* GetFxImagePointer(FxHandle* i)
 {
-Image* result = (Image*)(*(long*)i);
-return result;
+return (Image*)(*(long*)i);
 }
 
 internal unsafe static FaceHandle* SetFuObject(FaceHandle* i, StencilRecord* obj)
@@ -1073,116 +1053,98 @@ DetachKuHandle(i, (StencilRecord*)(*(long*)i));
 
 internal unsafe static StencilRecord* GetFuObject(FaceHandle* i)
 {
-StencilRecord* result = (StencilRecord*)(*(long*)i);
-return result;
+return (StencilRecord*)(*(long*)i);
 }
 
 internal unsafe static StencilRecord* GetFuObjectPointer(FaceHandle* i)
 {
-StencilRecord* result = (StencilRecord*)(*(long*)i);
-return result;
+return (StencilRecord*)(*(long*)i);
 }
 
 internal unsafe static ClassInfo* GetKxClassInfo(KxHandle* i)
 {
 // Ignores the instance pointer and returns one class descriptor shared by all instances.
-ClassInfo* result = KxStaticClassInfo();
-return result;
+return KxStaticClassInfo();
 }
 
 [return: MarshalAs(UnmanagedType.U1)]
 internal unsafe static bool IsKxFlagSet(KxHandle* i)
 {
 // Returns a static flag, so the answer is the same for every handle passed in.
-bool result = kxFlag;
-return result;
+return kxFlag;
 }
 
 internal unsafe static ClassInfo* GetLeClassInfo(GeometryState* i)
 {
-ClassInfo* result = LeStaticClassInfo();
-return result;
+return LeStaticClassInfo();
 }
 
 internal unsafe static ClassInfo* GetLfClassInfo(LfHandle* i)
 {
-ClassInfo* result = LfStaticClassInfo();
-return result;
+return LfStaticClassInfo();
 }
 
 internal unsafe static ClassInfo* GetKzClassInfo(KzHandle* i)
 {
-ClassInfo* result = KzStaticClassInfo();
-return result;
+return KzStaticClassInfo();
 }
 
 [return: MarshalAs(UnmanagedType.U1)]
 internal unsafe static bool IsKzFlagSet(KzHandle* i)
 {
-bool result = kzFlag;
-return result;
+return kzFlag;
 }
 
 internal unsafe static ClassInfo* GetLgClassInfo(FrameState* i)
 {
-ClassInfo* result = LgStaticClassInfo();
-return result;
+return LgStaticClassInfo();
 }
 
 internal unsafe static ClassInfo* GetLhClassInfo(LhHandle* i)
 {
-ClassInfo* result = LhStaticClassInfo();
-return result;
+return LhStaticClassInfo();
 }
 
 internal unsafe static ClassInfo* GetLbClassInfo(LbHandle* i)
 {
-ClassInfo* result = LbStaticClassInfo();
-return result;
+return LbStaticClassInfo();
 }
 
 [return: MarshalAs(UnmanagedType.U1)]
 internal unsafe static bool IsLbFlagSet(LbHandle* i)
 {
-bool result = lbFlag;
-return result;
+return lbFlag;
 }
 
 internal unsafe static ClassInfo* GetLiClassInfo(ClipState* i)
 {
-ClassInfo* result = LiStaticClassInfo();
-return result;
+return LiStaticClassInfo();
 }
 
 internal unsafe static ClassInfo* GetLjClassInfo(LjHandle* i)
 {
-ClassInfo* result = LjStaticClassInfo();
-return result;
+return LjStaticClassInfo();
 }
 
 internal unsafe static ClassInfo* GetLdClassInfo(LdHandle* i)
 {
-ClassInfo* result = LdStaticClassInfo();
-return result;
+return LdStaticClassInfo();
 }
 
 [return: MarshalAs(UnmanagedType.U1)]
 internal unsafe static bool IsLdFlagSet(LdHandle* i)
 {
-bool result = ldFlag;
-return result;
+return ldFlag;
 }
 
 internal unsafe static ClassInfo* GetLkClassInfo(MaterialState* i)
 {
-ClassInfo* result = LkStaticClassInfo();
-return result;
+return LkStaticClassInfo();
 }
 
 internal unsafe static ClassInfo* GetLlClassInfo(LlHandle* i)
 {
-ClassInfo* result = LlStaticClassInfo();
-return result;
+return LlStaticClassInfo();
 }
 
 internal unsafe static LoHandle* SetLoShapeMaterial(LoHandle* i, ShapeMaterialGL* obj)
@@ -1199,89 +1161,75 @@ DetachShapeMaterialHandle(i, (ShapeMaterialGL*)(*(long*)i));
 
 internal unsafe static ShapeMaterialGL* GetLoShapeMaterial(LoHandle* i)
 {
-ShapeMaterialGL* result = (ShapeMaterialGL*)(*(long*)i);
-return result;
+return (ShapeMaterialGL*)(*(long*)i);
 }
 
 internal unsafe static ShapeMaterialGL* GetLoShapeMaterialPointer(LoHandle* i)
 {
-ShapeMaterialGL* result = (ShapeMaterialGL*)(*(long*)i);
-return result;
+return (ShapeMaterialGL*)(*(long*)i);
 }
 
 internal unsafe static ClassInfo* GetLqClassInfo(LqHandle* i)
 {
-ClassInfo* result = LqStaticClassInfo();
-return result;
+return LqStaticClassInfo();
 }
 
 [return: MarshalAs(UnmanagedType.U1)]
 internal unsafe static bool IsLqFlagSet(LqHandle* i)
 {
-bool result = lqFlag;
-return result;
+return lqFlag;
 }
 
 internal unsafe static ClassInfo* GetLrClassInfo(CameraState* i)
 {
-ClassInfo* result = LrStaticClassInfo();
-return result;
+return LrStaticClassInfo();
 }
 
 internal unsafe static ClassInfo* GetLsClassInfo(LsHandle* i)
 {
-ClassInfo* result = LsStaticClassInfo();
-return result;
+return LsStaticClassInfo();
 }
 
 internal unsafe static ClassInfo* GetLvClassInfo(LvHandle* i)
 {
-ClassInfo* result = LvStaticClassInfo();
-return result;
+return LvStaticClassInfo();
 }
 
 [return: MarshalAs(UnmanagedType.U1)]
 internal unsafe static bool IsLvFlagSet(LvHandle* i)
 {
-bool result = lvFlag;
-return result;
+return lvFlag;
 }
 
 internal unsafe static ClassInfo* GetLyClassInfo(SceneNodeState* i)
 {
-ClassInfo* result = LyStaticClassInfo();
-return result;
+return LyStaticClassInfo();
 }
 
 internal unsafe static ClassInfo* GetLzClassInfo(LzHandle* i)
 {
-ClassInfo* result = LzStaticClassInfo();
-return result;
+return LzStaticClassInfo();
 }
 
 internal unsafe static ClassInfo* GetLxClassInfo(LxHandle* i)
 {
-ClassInfo* result = LxStaticClassInfo();
-return result;
+return LxStaticClassInfo();
 }
 
 [return: MarshalAs(UnmanagedType.U1)]
 internal unsafe static bool IsLxFlagSet(LxHandle* i)
 {
-bool result = lxFlag;
-return result;
+return lxFlag;
 }
 
 internal unsafe static ClassInfo* GetMaClassInfo(BufferState* i)
 {
-ClassInfo* result = MaStaticClassInfo();
-return result;
+return MaStaticClassInfo();
 }
 
 internal unsafe static ClassInfo* GetMbClassInfo(MbHandle* i)
 {
-ClassInfo* result = MbStaticClassInfo();
-return result;
+return MbStaticClassInfo();
 }
 
 internal unsafe static MeString* AssignMeCString(MeString* i, sbyte* _Ptr)
@@ -1297,8 +1245,7 @@ delete((void*)(*(long*)i));
 
 internal unsafe static sbyte* GetMeData(MeString* i)
 {
-sbyte* result = (sbyte*)(*(long*)i);
-return result;
+return (sbyte*)(*(long*)i);
 }
 
 internal unsafe static sbyte* ReleaseMeData(MeString* i)
@@ -1334,34 +1281,29 @@ DetachMfHandle(i, (Viewport*)(*(long*)i));
 
 internal unsafe static Viewport* GetFvObject(FvHandle* i)
 {
-Viewport* result = (Viewport*)(*(long*)i);
-return result;
+return (Viewport*)(*(long*)i);
 }
 
 internal unsafe static Viewport* GetFvObjectPointer(FvHandle* i)
 {
-Viewport* result = (Viewport*)(*(long*)i);
-return result;
+return (Viewport*)(*(long*)i);
 }
 
 internal unsafe static uint* GetHzUintNull(ClusterRecord* i)
 {
 // Returns null for any record, without reading it.
-uint* result = null;
-return result;
+return null;
 }
 
 internal unsafe static SharedObj* GetHzSharedNull(ClusterRecord* i)
 {
-SharedObj* result = null;
-return result;
+return null;
 }
 
 internal unsafe static ClassInfo* GetHzClassInfo(ClusterRecord* i)
 {
 // Ignores the record and returns the static class descriptor.
-ClassInfo* result = HzStaticClassInfo();
-return result;
+return HzStaticClassInfo();
 }
 
 internal unsafe static MhHandle* SetMhTextureUnit(MhHandle* i, TextureUnitSettingGL* obj)
@@ -1378,13 +1320,11 @@ DetachTextureUnitSetting(i, (TextureUnitSettingGL*)(*(long*)i));
 
 internal unsafe static TextureUnitSettingGL* GetMhTextureUnit(MhHandle* i)
 {
-TextureUnitSettingGL* result = (TextureUnitSettingGL*)(*(long*)i);
-return result;
+return (TextureUnitSettingGL*)(*(long*)i);
 }
 
 internal unsafe static TextureUnitSettingGL* GetMhTextureUnitPointer(MhHandle* i)
 {
-TextureUnitSettingGL* result = (TextureUnitSettingGL*)(*(long*)i);
-return result;
+return (TextureUnitSettingGL*)(*(long*)i);
 }
 }
