@@ -35,7 +35,7 @@ namespace GalmeLioConverter
             // register GDAL loaders
             DrariMex.GalmeLio.GDAL.OGRVectorDataSetLoader vectorLoader = new OGRVectorDataSetLoader();
             DrariMex.GalmeLio.GDAL.GDALGeoImageLoader rasterLoader = new GDALGeoImageLoader();
-			DrariMex.GalmeLio.GDAL.OGRSpatialReferenceFactory spatialReferenceFcactory = new OGRSpatialReferenceFactory();
+			DrariMex.GalmeLio.GDAL.OGRSpatialReferenceFactory spatialReferenceFactory = new OGRSpatialReferenceFactory();
 
             // register phocus loader
             DrariMex.GalmeLio.PHOCUS.PhocusVectorDataSetLoader phocusLoader = new DrariMex.GalmeLio.PHOCUS.PhocusVectorDataSetLoader();

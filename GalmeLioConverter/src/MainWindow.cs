@@ -430,7 +430,7 @@ namespace GalmeLioConverter
             // Corret checked status of subfeatures
             foreach (TreeNode node in projectNodes)
             {
-                bool checkeStatus = false;
+                bool anyChildChecked = false;
                 // A category with children is checked when at least one child is checked; an empty
                 // category keeps the checked state that CreateSubNode gave it.
                 if (node.Nodes.Count > 0)
@@ -439,13 +439,13 @@ namespace GalmeLioConverter
                     {
                         if (feature.Checked)
                         {
-                            checkeStatus = true;
+                            anyChildChecked = true;
                         }
                     }
 
                     // Example: Trees with two children, one checked and one not, ends checked; if
                     // neither child is checked it ends unchecked.
-                    node.Checked = checkeStatus;
+                    node.Checked = anyChildChecked;
                 }
             }
 
@@ -1434,7 +1434,7 @@ namespace GalmeLioConverter
                 TreeNode parentNode = GetFeaturesTreeNode(features);
                 // The lookup runs after the rebuild, so it finds the category node in the new
                 // tree.
-                SetPredecingChildActive(parentNode, position);
+                SetPrecedingChildActive(parentNode, position);
             }
         }
 
@@ -1486,7 +1486,7 @@ namespace GalmeLioConverter
         /// </summary>
         /// <param name="node">Node which contains children</param>
         /// <param name="position">Node position</param>
-        private void SetPredecingChildActive(TreeNode node, int position)
+        private void SetPrecedingChildActive(TreeNode node, int position)
         {
             // Sets node itself active if node == null or node has no children
             if (node == null | node.Nodes.Count == 0)
