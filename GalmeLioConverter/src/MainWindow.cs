@@ -823,33 +823,34 @@ namespace GalmeLioConverter
             if (e.Node.Level == 1)
             {
                 this.propertyGridSettings.Enabled = false;
-                System.Windows.Forms.TreeNode featureNode = e.Node;
-                Features s = null;
+                System.Windows.Forms.TreeNode categoryNode = e.Node;
+                Features blankFeatures = null;
 
                 // These strings must match the category names given in InitializeProject; an
-                // unmatched name leaves s null and the grid keeps its previous object.
-                if (featureNode.Text == "Aerial images")
-                    s = new AerialImages();
-                else if (featureNode.Text == "Block buildings")
-                    s = new BlockBuildings();
-                else if (featureNode.Text == "Cad models")
-                    s = new CadModels();
-                else if (featureNode.Text == "Lines")
-                    s = new Lines();
-                else if (featureNode.Text == "POIs")
-                    s = new PointsOfInterest();
-                else if (featureNode.Text == "Polygons")
-                    s = new Polygons();
-                else if (featureNode.Text == "Trees")
-                    s = new Trees();
-                else if (featureNode.Text == "Watermarks")
-                    s = new Watermarks();
-                else if (featureNode.Text == "Network links")
-                    s = new NetworkLinks();
+                // unmatched name leaves blankFeatures null and the grid keeps its previous
+                // object.
+                if (categoryNode.Text == "Aerial images")
+                    blankFeatures = new AerialImages();
+                else if (categoryNode.Text == "Block buildings")
+                    blankFeatures = new BlockBuildings();
+                else if (categoryNode.Text == "Cad models")
+                    blankFeatures = new CadModels();
+                else if (categoryNode.Text == "Lines")
+                    blankFeatures = new Lines();
+                else if (categoryNode.Text == "POIs")
+                    blankFeatures = new PointsOfInterest();
+                else if (categoryNode.Text == "Polygons")
+                    blankFeatures = new Polygons();
+                else if (categoryNode.Text == "Trees")
+                    blankFeatures = new Trees();
+                else if (categoryNode.Text == "Watermarks")
+                    blankFeatures = new Watermarks();
+                else if (categoryNode.Text == "Network links")
+                    blankFeatures = new NetworkLinks();
 
-                if (s != null)
+                if (blankFeatures != null)
                 {
-                    this.propertyGridSettings.SelectedObject = s;
+                    this.propertyGridSettings.SelectedObject = blankFeatures;
                     System.Windows.Forms.GridItem rootNode = GetTopLevelNode(this.propertyGridSettings.SelectedGridItem);
                     // Selects the first top-level row of the new object, which is found by walking
                     // up from whatever row is currently selected.
