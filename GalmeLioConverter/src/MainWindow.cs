@@ -1011,7 +1011,6 @@ namespace GalmeLioConverter
                 // Set current directory
                 DirectoryInfo dirInfo = Directory.GetParent(openDlg.FileName);
                 Directory.SetCurrentDirectory(dirInfo.FullName);
-                string dir = Directory.GetCurrentDirectory();
             }
             catch (Exception exp)
             {
@@ -1051,7 +1050,6 @@ namespace GalmeLioConverter
             DirectoryInfo dirInfo = Directory.GetParent(saveAsDlg.FileName);
             // The saved file's folder becomes the working directory, just as after a load.
             Directory.SetCurrentDirectory(dirInfo.FullName);
-            string dir = Directory.GetCurrentDirectory();            
 
             this.hasChangedData = false;
         }
@@ -1200,7 +1198,7 @@ namespace GalmeLioConverter
                     }
                     else
                     {
-                        MessageBox.Show("Unknown error in application. Pleace contact your provider.\n\n" + exp.Message.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show("Unknown error in application. Pleace contact your provider.\n\n" + exp.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
 
                     try
@@ -1474,8 +1472,7 @@ namespace GalmeLioConverter
             {
                 // Searches only the direct children of the project node by key, which
                 // CreateSubNode sets to the caption.
-                TreeNode parentNode = (TreeNode)this.treeViewProject.Nodes[0].Nodes.Find(search, false)[0];
-                return parentNode;
+                return (TreeNode)this.treeViewProject.Nodes[0].Nodes.Find(search, false)[0];
             }
             catch (Exception) { }
             return null;
