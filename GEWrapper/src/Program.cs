@@ -49,10 +49,10 @@ namespace GEWrapper
             {
                 // Opens the client end of a pipe that already exists, for reading and writing, so
                 // args[0] must be the short pipe name the host created.
-                NamedPipeClientStream fileStream = new NamedPipeClientStream(".", args[0], PipeDirection.InOut);
-                fileStream.Connect();
-                BinaryReader reader = new BinaryReader((Stream)fileStream);
-                BinaryWriter writer = new BinaryWriter((Stream)fileStream);
+                NamedPipeClientStream pipeStream = new NamedPipeClientStream(".", args[0], PipeDirection.InOut);
+                pipeStream.Connect();
+                BinaryReader reader = new BinaryReader((Stream)pipeStream);
+                BinaryWriter writer = new BinaryWriter((Stream)pipeStream);
                 while (true)
                 {
                     // ReadByte throws at end of stream, and the catch below turns that into normal
@@ -95,7 +95,7 @@ namespace GEWrapper
                                 // first.
                                 if (m_geApp.StreamingProgressPercentage < 80)
                                 {
-                                    for (int i2 = 0; i2 < MAX_WAIT_LOOPS; i2++)
+                                    for (int i = 0; i < MAX_WAIT_LOOPS; i++)
                                     {
                                         if (m_geApp.StreamingProgressPercentage >= 80)
                                         {
