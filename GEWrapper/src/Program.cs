@@ -51,8 +51,8 @@ namespace GEWrapper
                 // args[0] must be the short pipe name the host created.
                 NamedPipeClientStream pipeStream = new NamedPipeClientStream(".", args[0], PipeDirection.InOut);
                 pipeStream.Connect();
-                BinaryReader reader = new BinaryReader((Stream)pipeStream);
-                BinaryWriter writer = new BinaryWriter((Stream)pipeStream);
+                BinaryReader reader = new BinaryReader(pipeStream);
+                BinaryWriter writer = new BinaryWriter(pipeStream);
                 while (true)
                 {
                     // ReadByte throws at end of stream, and the catch below turns that into normal
@@ -122,28 +122,28 @@ namespace GEWrapper
         {
             m_geApp = new ApplicationGEClass();
             // If the application never reports ready, m_geApp is cleared and the view is not set.
-            if ((m_geApp).IsInitialized() == 0)
+            if (m_geApp.IsInitialized() == 0)
             {
                 for (int i = 0; i < MAX_WAIT_LOOPS; i++)
                 {
-                    if ((m_geApp).IsInitialized() != 0)
+                    if (m_geApp.IsInitialized() != 0)
                     {
                         break;
                     }
                     Thread.Sleep(WAIT_MS);
                 }
-                if ((m_geApp).IsInitialized() == 0)
+                if (m_geApp.IsInitialized() == 0)
                 {
                     m_geApp = null;
                     return;
                 }
             }
-            if ((m_geApp).IsOnline() == 0)
+            if (m_geApp.IsOnline() == 0)
             {
-                (m_geApp).Login();
+                m_geApp.Login();
                 for (int j = 0; j < MAX_WAIT_LOOPS; j++)
                 {
-                    if ((m_geApp).IsOnline() != 0)
+                    if (m_geApp.IsOnline() != 0)
                     {
                         break;
                     }
