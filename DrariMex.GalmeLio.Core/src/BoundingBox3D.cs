@@ -161,14 +161,12 @@ namespace DrariMex.GalmeLio.Core
 
         static Vector3D CalculateMinimum(Vector3D point0, Vector3D point1)
         {            
-            Vector3D min = new Vector3D(Math.Min(point0.X, point1.X), Math.Min(point0.Y, point1.Y), Math.Min(point0.Z, point1.Z));
-            return min;
+            return new Vector3D(Math.Min(point0.X, point1.X), Math.Min(point0.Y, point1.Y), Math.Min(point0.Z, point1.Z));
         }
 
         static Vector3D CalculateMaximum(Vector3D point0, Vector3D point1)
         {
-            Vector3D max = new Vector3D(Math.Max(point0.X, point1.X), Math.Max(point0.Y, point1.Y), Math.Max(point0.Z, point1.Z));
-            return max;
+            return new Vector3D(Math.Max(point0.X, point1.X), Math.Max(point0.Y, point1.Y), Math.Max(point0.Z, point1.Z));
         }
     }
 

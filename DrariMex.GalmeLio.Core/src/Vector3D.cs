@@ -289,10 +289,9 @@ namespace DrariMex.GalmeLio.Core
         /// </summary>
         public override int GetHashCode()
         {
-            double val = this.X;
             // XOR of the three component hashes is symmetric, so permutations such as (1,2,3) and
             // (3,2,1) hash alike.
-            return val.GetHashCode() ^ this.Y.GetHashCode() ^ this.Z.GetHashCode();
+            return this.X.GetHashCode() ^ this.Y.GetHashCode() ^ this.Z.GetHashCode();
         }
 
         /// <summary>
