@@ -53,8 +53,8 @@ namespace DrariMex.GalmeLio.Core
         public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
         {
             // The extra entry comes first, followed by the two fixed words.
-            string[] BBValues = { m_EditableValue, "true", "false" };
-            return new StandardValuesCollection(BBValues);
+            string[] standardValues = { m_EditableValue, "true", "false" };
+            return new StandardValuesCollection(standardValues);
         }
 
         /// <summary>

@@ -247,16 +247,16 @@ namespace DrariMex.GalmeLio.Core
             string result;
             // Only the space character is collapsed; tabs and line breaks inside the text stay as
             // they are, and null input throws.
-            string strImpl = coordinates.Trim();
+            string trimmed = coordinates.Trim();
             result = string.Empty;
 
-            for (int counter = 0; counter < strImpl.Length; counter++)
+            for (int counter = 0; counter < trimmed.Length; counter++)
             {
                 // A space is dropped when another space follows it, so each run keeps only its
                 // last space: "1 2   3" becomes "1 2 3".
-                if (!((counter < strImpl.Length - 1) && (strImpl[counter] == ' ' && strImpl[counter + 1] == ' ')))
+                if (!((counter < trimmed.Length - 1) && (trimmed[counter] == ' ' && trimmed[counter + 1] == ' ')))
                 {
-                    result += strImpl[counter];
+                    result += trimmed[counter];
                 }
             }
             return result;
