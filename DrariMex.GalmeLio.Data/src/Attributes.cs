@@ -193,7 +193,7 @@ namespace DrariMex.GalmeLio.Data
             if (formatString.StartsWith("@"))
                 return returnList;
 
-            string s = (string)formatString.Clone();
+            string s = formatString;
 
             // Works on a shrinking copy: after each placeholder, everything up to its ']' is
             // dropped.

@@ -32,12 +32,11 @@ namespace DrariMex.GalmeLio.Data
 		{
 			get
 			{
-				// Starts from a default box and widens it by union with each part; every part must
-				// derive from Geometry because of the cast below, and a null Geometries array
-				// throws.
+				// Starts from a default box and widens it by union with each part; a null Geometries
+				// array throws.
 				BoundingBox3D bbox = new BoundingBox3D();
 				foreach (IGeometry geometry in Geometries)
-					bbox = bbox.Union(((Geometry)geometry).BoundingBox3D);
+					bbox = bbox.Union(geometry.BoundingBox3D);
 				return bbox;
 			}
 		}

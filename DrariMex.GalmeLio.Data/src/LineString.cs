@@ -66,8 +66,7 @@ namespace DrariMex.GalmeLio.Data
                 // Sums the segment lengths: vertices (0,0,0), (3,4,0), (3,4,2) give 5 + 2 = 7.
                 for (int i = 0; i < Vertices.Length - 1; i++)
                 {
-                    double current = (Vertices[i] - Vertices[i + 1]).Abs;
-                    length += current;
+                    length += (Vertices[i] - Vertices[i + 1]).Abs;
                 }
                 return length;
             }
@@ -97,8 +96,7 @@ namespace DrariMex.GalmeLio.Data
                 if (t <= u + edgeLength)
                 {
                     double v = (t - u) / edgeLength;
-                    Vector3D result = (1.0 - v) * Vertices[i] + v * Vertices[i + 1];
-                    return result;
+                    return (1.0 - v) * Vertices[i] + v * Vertices[i + 1];
                 }
                 u += edgeLength;
             }

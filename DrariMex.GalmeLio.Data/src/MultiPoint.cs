@@ -21,7 +21,7 @@ namespace DrariMex.GalmeLio.Data
         /// Copy constructor.
         /// </summary>
         /// <param name="other">MultiPoint to copy.</param>
-        public MultiPoint( IMultiPoint other ) : base( (IMultiGeometry<IPoint>)other )
+        public MultiPoint( IMultiPoint other ) : base( other )
         {
         }
 
@@ -46,9 +46,8 @@ namespace DrariMex.GalmeLio.Data
         /// </summary>
         public override IGeometry Clone()
         {
-            // The cast makes the copy constructor the chosen overload, so Clone yields a new
-            // MultiPoint built from this one by the base copy logic.
-            return new MultiPoint( (IMultiPoint)this );
+            // Clone yields a new MultiPoint built from this one by the base copy logic.
+            return new MultiPoint( this );
         }
 
         /// <summary>
