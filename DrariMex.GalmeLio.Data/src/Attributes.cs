@@ -50,27 +50,27 @@ namespace DrariMex.GalmeLio.Data
             if (format == null) return null;
 
             // parse attribute placeholders and replace with assigned values from this attributes collection
-            int i1 = -1, i2 = -1, start = 0;
+            int openIndex = -1, closeIndex = -1, start = 0;
             // Each pass takes the first '[' after the last inserted value and the first ']' after
             // it, and replaces that span; brackets inside an inserted value are kept as text. A
             // '[' with no later ']' ends the loop and stays in the text.
-            while ((i1 = format.IndexOf('[', start)) >= 0 && (i2 = format.IndexOf(']', i1)) >= 0)
+            while ((openIndex = format.IndexOf('[', start)) >= 0 && (closeIndex = format.IndexOf(']', openIndex)) >= 0)
             {
-                if (i2 >= 0)
+                if (closeIndex >= 0)
                 {
                     // Example: with NAME = "Main St", "Road: [NAME|unknown] ([TYPE|n/a])" becomes
                     // "Road: Main St (n/a)", since TYPE is absent and falls back to its default.
-                    string attributeName = format.Substring(i1 + 1, i2 - i1 - 1).Trim();
+                    string attributeName = format.Substring(openIndex + 1, closeIndex - openIndex - 1).Trim();
 
                     #region remove default value
                     string defaultValue = "";
                     // Text after the first '|' is the default; both the name and the default are
                     // trimmed.
-                    int i3 = attributeName.IndexOf('|');
-                    if (i3 >= 0)
+                    int pipeIndex = attributeName.IndexOf('|');
+                    if (pipeIndex >= 0)
                     {
-                        defaultValue = attributeName.Substring(i3 + 1).Trim();
-                        attributeName = attributeName.Substring(0, i3).Trim();
+                        defaultValue = attributeName.Substring(pipeIndex + 1).Trim();
+                        attributeName = attributeName.Substring(0, pipeIndex).Trim();
                     }
                     #endregion remove default value
 
@@ -94,9 +94,9 @@ namespace DrariMex.GalmeLio.Data
 
                     // The placeholder, including both brackets, is cut out and the value is
                     // inserted at the same position.
-                    format = format.Remove(i1, i2 - i1 + 1);
-                    format = format.Insert(i1, attributeValue);
-                    start = i1 + attributeValue.Length;
+                    format = format.Remove(openIndex, closeIndex - openIndex + 1);
+                    format = format.Insert(openIndex, attributeValue);
+                    start = openIndex + attributeValue.Length;
                 }
             }
 
@@ -199,25 +199,25 @@ namespace DrariMex.GalmeLio.Data
             // dropped.
             while (s.Contains("[") && s.Contains("]"))
             {
-                int i1 = s.IndexOf('[');
-                int i2 = s.IndexOf(']', i1);
+                int openIndex = s.IndexOf('[');
+                int closeIndex = s.IndexOf(']', openIndex);
                 // A ']' only before the last '[' closes no placeholder.
-                if (i2 < 0)
+                if (closeIndex < 0)
                     break;
-                int i3;
-                string attributeName = s.Substring(i1 + 1, i2 - i1 - 1);
+                int pipeIndex;
+                string attributeName = s.Substring(openIndex + 1, closeIndex - openIndex - 1);
                 // Spans that contain another bracket, as in "[[A]", are skipped.
                 if(!attributeName.Contains("[") && !attributeName.Contains("]"))
                 {
-                    i3 = attributeName.IndexOf('|');
+                    pipeIndex = attributeName.IndexOf('|');
                     // Unlike Format, a '|' at the very start does not split the name, and names
                     // without '|' are not trimmed.
-                    if (i3 > 0)
-                        attributeName = attributeName.Substring(0, i3).Trim();
+                    if (pipeIndex > 0)
+                        attributeName = attributeName.Substring(0, pipeIndex).Trim();
                     if (!string.IsNullOrEmpty(attributeName))
                         returnList.Add(attributeName);
                 }
-                s = s.Substring(i2 + 1);
+                s = s.Substring(closeIndex + 1);
             }
             return returnList;
         }

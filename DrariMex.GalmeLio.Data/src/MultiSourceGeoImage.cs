@@ -97,9 +97,9 @@ namespace DrariMex.GalmeLio.Data
                 m_spatialRef = value;
                 // Every source gets the same reference object, keeping the composite and its
                 // sources labelled alike.
-                foreach (IGeoImage ds in m_sources)
+                foreach (IGeoImage source in m_sources)
                 {
-                    ds.SpatialReference = value;
+                    source.SpatialReference = value;
                 }
             }
         }
@@ -109,11 +109,11 @@ namespace DrariMex.GalmeLio.Data
             Tile tile = new Tile();
             tile.m_master = this;
             tile.m_bbox = bbox;
-            foreach (IGeoImage ds in m_sources)
+            foreach (IGeoImage source in m_sources)
             {
                 // Each source gets the same area and pixel size, which is what lets the images be
                 // laid on each other at 0, 0 below; a null result means that source adds nothing.
-                var srcTile = ds.GetTile( bbox, pixelsX, pixelsY );
+                var srcTile = source.GetTile( bbox, pixelsX, pixelsY );
                 if (srcTile != null)
                 {
                     if( tile.m_image == null )

@@ -19,14 +19,14 @@ namespace DrariMex.GalmeLio.Data.Util
         /// <returns>A polygon with inverted orientation</returns>
         public static Vector3D[] Polygon(Vector3D[] polygon)
         {
-            Vector3D[] pol = new Vector3D[polygon.Length];
+            Vector3D[] inverted = new Vector3D[polygon.Length];
             for (int i = 0; i < polygon.Length; i++)
             {
                 // Entry i takes the mirrored entry, so [a, b, c] becomes [c, b, a]; the input
                 // array is left as it is.
-                pol[i] = polygon[polygon.Length - i - 1];
+                inverted[i] = polygon[polygon.Length - i - 1];
             }
-            return pol;
+            return inverted;
         }
     }
 }

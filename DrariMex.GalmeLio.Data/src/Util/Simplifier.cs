@@ -188,10 +188,10 @@ namespace DrariMex.GalmeLio.Data.Util
             Vector3D point, Vector3D lineStart, Vector3D lineEnd
         )
         {
-            var dir2 = lineEnd - lineStart;
+            var segment = lineEnd - lineStart;
             // Ends closer than 1e-5 apart give no usable direction, so the squared distance to the
             // start point is used instead.
-            if(dir2.Abs2 <= 1e-10)
+            if(segment.Abs2 <= 1e-10)
             {
                 // line described by the segment is very short
                 var pointOffset = point - lineStart;
@@ -200,13 +200,13 @@ namespace DrariMex.GalmeLio.Data.Util
 
             var pointOffset2 = point - lineStart;
             // normalized segment direction
-            var dir = dir2.Normalized;
+            var dir = segment.Normalized;
             // length of the point offset vector in segment direction
             var length = Vector3D.DotProduct(pointOffset2, dir);
             // Foot of the perpendicular. Start (0,0,0), end (4,0,0) and point (1,3,0) give dir
             // (1,0,0), length 1, foot (1,0,0) and a result of 9.
-            var normalized = lineStart + length * dir;
-            return (point - normalized).Abs2;
+            var foot = lineStart + length * dir;
+            return (point - foot).Abs2;
         }
     }
 }

@@ -139,17 +139,17 @@ namespace DrariMex.GalmeLio.Data.Util
         /// <returns>True if edges point to the right and false if not</returns>
         private static bool IsRightTurn(Vector3D p0, Vector3D p1, Vector3D p2)
         {
-            // val5 is the z component of the cross product of (p1 - p0) and (p2 - p0); a negative
+            // cross is the z component of the cross product of (p1 - p0) and (p2 - p0); a negative
             // value means a clockwise turn when X points right and Y points up. Collinear points
             // give 0, which is not a right turn.
-            double val1 = p1.X - p0.X;
-            double val2 = p2.X - p0.X;
-            double val3 = p1.Y - p0.Y;
-            double val4 = p2.Y - p0.Y;
+            double dx1 = p1.X - p0.X;
+            double dx2 = p2.X - p0.X;
+            double dy1 = p1.Y - p0.Y;
+            double dy2 = p2.Y - p0.Y;
 
-            double val5 = val1 * val4 - val3 * val2;
+            double cross = dx1 * dy2 - dy1 * dx2;
 
-            return val5 < 0.0;
+            return cross < 0.0;
         }
 
 
