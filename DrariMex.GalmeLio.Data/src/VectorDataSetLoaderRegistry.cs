@@ -10,7 +10,7 @@ namespace DrariMex.GalmeLio.Data
 {
     /// <summary>
     /// The registry contains all loaders that are used to load geo vector data.
-    /// See GalmeLioData.IGeoVectorLoader.
+    /// See GalmeLioData.IVectorDataSetLoader.
     /// </summary>
     public class VectorDataSetLoaderRegistry
     {
