@@ -63,8 +63,8 @@ namespace DrariMex.GalmeLio.PHOCUS
                     {
                         ZipFile file = new ZipFile(url);
 
-                        // Size is the number of entries, and IsFile below skips folder entries.
-                        for (var i = 0; i < file.Size; i++)
+                        // Count is the number of entries, and IsFile below skips folder entries.
+                        for (var i = 0; i < file.Count; i++)
                         {
                             var zipEntry = file[i];
 
