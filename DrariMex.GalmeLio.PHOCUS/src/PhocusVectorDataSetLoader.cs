@@ -222,17 +222,17 @@ namespace DrariMex.GalmeLio.PHOCUS
                             // giving x "1.5", y "2" and z "3".
                             line = reader.ReadLine().Trim().Substring(1);
 
-                            int comaIndex = line.IndexOf(',');
+                            int firstCommaIndex = line.IndexOf(',');
 
-                            int lastComaIndex = line.IndexOf(',', comaIndex + 1);
+                            int secondCommaIndex = line.IndexOf(',', firstCommaIndex + 1);
 
                             double x = 0, y = 0, z = 0;
 
                             // x,y,z
                             if (
-                                double.TryParse(line.Substring(0, comaIndex), out x) &&
-                                double.TryParse(line.Substring(comaIndex + 1, lastComaIndex - comaIndex - 1), out y) &&
-                                double.TryParse(line.Substring(lastComaIndex + 1), out z))
+                                double.TryParse(line.Substring(0, firstCommaIndex), out x) &&
+                                double.TryParse(line.Substring(firstCommaIndex + 1, secondCommaIndex - firstCommaIndex - 1), out y) &&
+                                double.TryParse(line.Substring(secondCommaIndex + 1), out z))
                             {
                                 vertices.Add(new Vector3D(x, y, z));
                             }
