@@ -335,8 +335,8 @@ namespace DrariMex.GalmeLio.KMLCreator
                 bool isExpanded = name != null && name.StartsWith("*");
                 if (isExpanded)
                     name = name.Substring(1);
-                bool admarkerChecked = name != null && name.StartsWith("!");
-                if (admarkerChecked)
+                bool isHidden = name != null && name.StartsWith("!");
+                if (isHidden)
                     name = name.Substring(1);
                 Folder child;
                 // The folder's own lock, as AddToFolder takes it, guards its feature list.
@@ -347,7 +347,7 @@ namespace DrariMex.GalmeLio.KMLCreator
                     {
                         child = new Folder();
                         child.Name = name;
-                        child.Visibility = !admarkerChecked;
+                        child.Visibility = !isHidden;
                         child.OpenOnLoad = false;
                         if (isPlainList || isExpanded)
                         {
