@@ -417,35 +417,35 @@ namespace DrariMex.GalmeLio.KMLCreator {
         /// <param name="layer">Instance of an layer implementation</param>
         /// <returns>True if input is valid otherwise false.</returns>
         protected override bool validateInputData(CreationContext context, ILayer layer) {
-            // isOK is set to true when any check fails, so the final negation returns true only if
-            // all checks pass. Every check runs even after an earlier one has failed.
-            bool isOK = false;
-            if (!validateFormatableColor(context, layer, "FormatColor")) isOK = true;
-            if (!validateFormatableBool(context, layer, "FormatOutline")) isOK = true;
-            if (!validateFormatableColor(context, layer, "FormatOutlineColor")) isOK = true;
-            if (!validateFormatablePositiveDouble(context, layer, "FormatOutlineWidth")) isOK = true;
-            if (!validateFormatableString(context, layer, "FormatDescription")) isOK = true;
-            if (!validateFormatableString(context, layer, "FormatFolder")) isOK = true;
-            if (!validateFormatableString(context, layer, "FormatName")) isOK = true;
-            if (!validateFormatableString(context, layer, "FormatSnippet")) isOK = true;
-            if (!validateFormatableBool(context, layer, "FormatVisibleOnLoad")) isOK = true;
-            if (!validateFormatableBool(context, layer, "FormatConvertToBlackAndWhite")) isOK = true;
-            if (!validateFormatableString(context, layer, "FormatFacadeImage")) isOK = true;
-            if (!validateFormatablePositiveDouble(context, layer, "FormatFacadeImageWidth")) isOK = true;
-            if (!validateColor(context, layer, "RoofColor")) isOK = true;
-            if (!validateFormatableBool(context, layer, "FormatDropToTerrain")) isOK = true;
-            if (!validateFormatableDouble(context, layer, "FormatHeight")) isOK = true;
-            if (!validateFormatableDouble(context, layer, "FormatHeightOffset")) isOK = true;
-            if (!validateFormatableString(context, layer, "FormatObjectID")) isOK = true;
-            if (!validateFormatableBool(context, layer, "FormatSelected")) isOK = true;
-            if (!validatePositiveDouble(context, layer, "RoofImageResolution")) isOK = true;
-            if (!validateFormatablePositiveDouble(context, layer, "FormatHeightVariancePercent")) isOK = true;
-            if (!validatePositiveDouble(context, layer, "FootprintVarianceM")) isOK = true;
-            if (!validatePositiveDouble(context, layer, "MaxTileSize")) isOK = true;
-            if (!validateFormatableTime(context, layer, "FormatTimeFrom")) isOK = true;
-            if (!validateFormatableTime(context, layer, "FormatTimeTo")) isOK = true;
-            if (!validateFormatableTime(context, layer, "FormatTimeWhen")) isOK = true;
-            return !isOK;
+            // hasError is set to true when any check fails, so the final negation returns true only
+            // if all checks pass. Every check runs even after an earlier one has failed.
+            bool hasError = false;
+            if (!validateFormatableColor(context, layer, "FormatColor")) hasError = true;
+            if (!validateFormatableBool(context, layer, "FormatOutline")) hasError = true;
+            if (!validateFormatableColor(context, layer, "FormatOutlineColor")) hasError = true;
+            if (!validateFormatablePositiveDouble(context, layer, "FormatOutlineWidth")) hasError = true;
+            if (!validateFormatableString(context, layer, "FormatDescription")) hasError = true;
+            if (!validateFormatableString(context, layer, "FormatFolder")) hasError = true;
+            if (!validateFormatableString(context, layer, "FormatName")) hasError = true;
+            if (!validateFormatableString(context, layer, "FormatSnippet")) hasError = true;
+            if (!validateFormatableBool(context, layer, "FormatVisibleOnLoad")) hasError = true;
+            if (!validateFormatableBool(context, layer, "FormatConvertToBlackAndWhite")) hasError = true;
+            if (!validateFormatableString(context, layer, "FormatFacadeImage")) hasError = true;
+            if (!validateFormatablePositiveDouble(context, layer, "FormatFacadeImageWidth")) hasError = true;
+            if (!validateColor(context, layer, "RoofColor")) hasError = true;
+            if (!validateFormatableBool(context, layer, "FormatDropToTerrain")) hasError = true;
+            if (!validateFormatableDouble(context, layer, "FormatHeight")) hasError = true;
+            if (!validateFormatableDouble(context, layer, "FormatHeightOffset")) hasError = true;
+            if (!validateFormatableString(context, layer, "FormatObjectID")) hasError = true;
+            if (!validateFormatableBool(context, layer, "FormatSelected")) hasError = true;
+            if (!validatePositiveDouble(context, layer, "RoofImageResolution")) hasError = true;
+            if (!validateFormatablePositiveDouble(context, layer, "FormatHeightVariancePercent")) hasError = true;
+            if (!validatePositiveDouble(context, layer, "FootprintVarianceM")) hasError = true;
+            if (!validatePositiveDouble(context, layer, "MaxTileSize")) hasError = true;
+            if (!validateFormatableTime(context, layer, "FormatTimeFrom")) hasError = true;
+            if (!validateFormatableTime(context, layer, "FormatTimeTo")) hasError = true;
+            if (!validateFormatableTime(context, layer, "FormatTimeWhen")) hasError = true;
+            return !hasError;
         }
         
 

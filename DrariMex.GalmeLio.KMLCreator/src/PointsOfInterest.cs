@@ -125,40 +125,40 @@ namespace DrariMex.GalmeLio.KMLCreator
         /// </summary>
         protected override bool validateInputData(CreationContext context, ILayer layer)
         {
-            bool returnValue = false;
+            bool hasError = false;
             if (!validateFormatableString(context, layer, "FormatDescription"))
-                returnValue = true;
+                hasError = true;
             if (!validateFormatableString(context, layer, "FormatFolder"))
-                returnValue = true;
+                hasError = true;
             if (!validateFormatableString(context, layer, "FormatName"))
-                returnValue = true;
+                hasError = true;
             if (!validateFormatableString(context, layer, "FormatSnippet"))
-                returnValue = true;
+                hasError = true;
             if (!validateFormatableBool(context, layer, "FormatVisibleOnLoad"))
-                returnValue = true;
+                hasError = true;
             if (!validateFormatableBool(context, layer, "FormatExtrude"))
-                returnValue = true;
+                hasError = true;
             if (!validateFormatablePositiveDouble(context, layer, "FormatHeight"))
-                returnValue = true;
+                hasError = true;
             if (!validatePositiveDouble(context, layer, "HeightScale"))
-                returnValue = true;
+                hasError = true;
             if (!validateFormatableString(context, layer, "FormatLabelIcon"))
-                returnValue = true;
+                hasError = true;
             if (!validateFormatablePositiveDouble(context, layer, "FormatLabelSize"))
-                returnValue = true;
+                hasError = true;
             if (!validatePositiveDouble(context, layer, "LabelSizeScale"))
-                returnValue = true;
+                hasError = true;
             if (!validateFormatableString(context, layer, "FormatAddress"))
-                returnValue = true;
+                hasError = true;
             if (!validateFormatableBool(context, layer, "FormatSelected"))
-                returnValue = true;
+                hasError = true;
             if (!validateFormatableTime(context, layer, "FormatTimeFrom"))
-                returnValue = true;
+                hasError = true;
             if (!validateFormatableTime(context, layer, "FormatTimeTo"))
-                returnValue = true;
+                hasError = true;
             if (!validateFormatableTime(context, layer, "FormatTimeWhen"))
-                returnValue = true;
-            return !returnValue;
+                hasError = true;
+            return !hasError;
         }
 
         /// <summary>
