@@ -508,7 +508,7 @@ namespace DrariMex.GalmeLio.KMLCreator {
                     BoundingBox3D bbox = feature.Geometry.BoundingBox3D;
                     if (!bbox.IsDefined) continue;
 
-                    string nodeIdx = CreateNodeLookupName(feature);
+                    string lookupName = CreateNodeLookupName(feature);
                     // Untextured is the default group. The facade checks below may switch to
                     // textured and fall back to untextured on any failure, so a bad facade entry
                     // never stops the run.
@@ -595,9 +595,9 @@ namespace DrariMex.GalmeLio.KMLCreator {
                     
                     // Groups are created on first use. Features keep their layer order within a
                     // group.
-                    if (!buildingGroups.ContainsKey(nodeIdx))
-                        buildingGroups.Add(nodeIdx, new List<IFeature>());
-                    buildingGroups[nodeIdx].Add(feature);
+                    if (!buildingGroups.ContainsKey(lookupName))
+                        buildingGroups.Add(lookupName, new List<IFeature>());
+                    buildingGroups[lookupName].Add(feature);
                 }
             }  // using
             
@@ -1171,14 +1171,14 @@ namespace DrariMex.GalmeLio.KMLCreator {
                 double buildingHeight = BuildingHeight(context, feat);
                 // The evaluated facade width times ScaleFacadeImageWidth, the same calculation
                 // CreateData used when checking the width.
-                double texHeightPerMeter = feat.Attributes.FormatAsDouble(FormatFacadeImageWidth, 10.0);
-                texHeightPerMeter *= ScaleFacadeImageWidth;
+                double facadeImageWidth = feat.Attributes.FormatAsDouble(FormatFacadeImageWidth, 10.0);
+                facadeImageWidth *= ScaleFacadeImageWidth;
 
                 IPolygon gPoly = feat.Geometry as IPolygon;
                 IMultiPolygon gMultiPoly = feat.Geometry as IMultiPolygon;
                 if (gPoly != null) {
                     // calculate texture coordinates
-                    float[][] texCoords = CreateTextureCoordinates(gPoly, texHeightPerMeter);
+                    float[][] texCoords = CreateTextureCoordinates(gPoly, facadeImageWidth);
 
                     // calculate base height of polygon by finding lowest ground point
                     double baseHeight = CalculateBaseHeight(gPoly, heightExtractor);
@@ -1191,7 +1191,7 @@ namespace DrariMex.GalmeLio.KMLCreator {
                     for(int i = 0; i < gMultiPoly.MultiPolygons.Length; i++) {
                         IPolygon gPoly_ = gMultiPoly.MultiPolygons[i];
                         // calculate texture coordinates
-                        float[][] texCoords = CreateTextureCoordinates(gPoly_, texHeightPerMeter);
+                        float[][] texCoords = CreateTextureCoordinates(gPoly_, facadeImageWidth);
 
                         // calculate base height of polygon by finding lowest ground point
                         double baseHeight = CalculateBaseHeight(gPoly_, heightExtractor);
@@ -1415,7 +1415,7 @@ namespace DrariMex.GalmeLio.KMLCreator {
             double outlineWidth = feature.Attributes.FormatAsDouble(FormatOutlineWidth, 2.0);
 
             // The FormatOutline result controls only the outline flag. Fill is always on.
-            bool fill = feature.Attributes.FormatAsBool(FormatOutline, true);
+            bool outline = feature.Attributes.FormatAsBool(FormatOutline, true);
             LineStyle lineStyle = new LineStyle();
             lineStyle.Color = new DrariMex.GalmeLio.KML.Color(outlineColor.Red, outlineColor.Green,
                 outlineColor.Blue, outlineColor.Alpha);
@@ -1424,7 +1424,7 @@ namespace DrariMex.GalmeLio.KMLCreator {
             polyStyle.Color = new DrariMex.GalmeLio.KML.Color(polygonColor.Red, polygonColor.Green,
                 polygonColor.Blue, polygonColor.Alpha);
             polyStyle.Fill = true;
-            polyStyle.Outline = fill;
+            polyStyle.Outline = outline;
             Style style = new Style();
             style.LineStyle = lineStyle;
             style.PolyStyle = polyStyle;
