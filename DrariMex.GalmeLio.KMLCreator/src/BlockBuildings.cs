@@ -461,7 +461,7 @@ namespace DrariMex.GalmeLio.KMLCreator {
             // cache, and only then do the textured and untextured builders run in parallel. The
             // builders read m_facadeName2image without locking it, which holds because nothing
             // adds to the cache after the first phase.
-            context.Log(MSGTYPE.INFO, "Analysing features: {0}", (object)layer.Features.Length);
+            context.Log(MSGTYPE.INFO, "Analysing features: {0}", layer.Features.Length);
             // Validate features
             validateInputData(context, layer);
 
@@ -479,7 +479,7 @@ namespace DrariMex.GalmeLio.KMLCreator {
             // roof colour.
             IGeoImage roofImage = null;
             if (UseRoofImage){
-                roofImage = Data.GeoImageLoaderRegistry.Load(RoofImage, (ISpatialReferenceTransformation)null);
+                roofImage = Data.GeoImageLoaderRegistry.Load(RoofImage, null);
                 if (roofImage == null && RoofImage != null)
                     context.Log(MSGTYPE.WARNING, "Loading roof image from {0} failed.", RoofImage);
             }
@@ -757,7 +757,7 @@ namespace DrariMex.GalmeLio.KMLCreator {
                 // 1, 2, 3, 4. The last segment closes only because it is the final vertex.
                 if (closeCoord || i == (numVerts - 1)) {
                     // calculate number of cycles in ceiled the # of facades
-                    int numCycles = (int)Math.Max(1, ((double)sumLenP / facadeWidth) + 0.5);
+                    int numCycles = (int)Math.Max(1, (sumLenP / facadeWidth) + 0.5);
                     // set tex coords
                     for (int j = i; j >= 0 && texCoordsT[j] == 0.0; j--) {
                         // The run's share is stretched to numCycles whole repeats. For example, a
@@ -1296,7 +1296,7 @@ namespace DrariMex.GalmeLio.KMLCreator {
             if (roofImageTile != null) {
                 Vector3D toLocalRoofImageOrigin = localOrigin - roofImageTile.GeoOrigin;
                 Vector3D invRoofImageSize = 1.0 / (roofImageTile.CellSize *
-                   new Vector3D((double)roofImageTile.Image.Width, (double)roofImageTile.Image.Height, 0.0));
+                   new Vector3D(roofImageTile.Image.Width, roofImageTile.Image.Height, 0.0));
                 foreach (Vector3D vert in roofVerts){
                     Vector3D texCoord = (vert + toLocalRoofImageOrigin) * invRoofImageSize;
                     // V is flipped so that higher Y values map to lower V values in the roof
