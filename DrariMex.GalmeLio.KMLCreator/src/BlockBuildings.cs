@@ -173,7 +173,7 @@ namespace DrariMex.GalmeLio.KMLCreator {
 
         /// <summary>
         /// Threshold for filtering polygon vertices that are approximately 
-        /// on the same line. 0.0 = no filtering or point removKML</summary>
+        /// on the same line. 0.0 = no filtering or point removal</summary>
         [Category("Misc"), DefaultValue(0.0),
         TypeConverter(typeof(PositiveDoubleConv))]
         public double GeneralizationThreshold {
