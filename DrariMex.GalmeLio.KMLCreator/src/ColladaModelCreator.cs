@@ -127,15 +127,13 @@ namespace DrariMex.GalmeLio.KMLCreator
                 // orientation factor
                 double angle = Math.Atan(distanceRight / distanceDown); //in rad
                
-                // roll factor
+                // heading correction
 
-                double m_roll = angle - cornerAngle;
+                double headingCorrection = angle - cornerAngle;
 
-                // m_roll is how far the corner direction on the ground differs from its direction
-                // in source coordinates. For example, 0.80 rad minus a cornerAngle of 0.785 rad
-                // gives 0.015 rad.
-                Vector3D m_scale = scale;
-                Vector3D m_orient = orient;
+                // headingCorrection is how far the corner direction on the ground differs from its
+                // direction in source coordinates. For example, 0.80 rad minus a cornerAngle of 0.785
+                // rad gives 0.015 rad.
 
                 // The location is the chunk origin, which already includes any random anchor
                 // offset.
@@ -149,19 +147,20 @@ namespace DrariMex.GalmeLio.KMLCreator
                 // Scale is written only when it differs from (1,1,1), which happens only after
                 // RandomizeScaling. Its values are the reciprocals of the vertex factors: vertices
                 // stretched by 4 get scale 0.25.
-                if (m_scale != new Vector3D(1.0, 1.0, 1.0))
-                    model.Scale = new Scale(m_scale.X, m_scale.Y, m_scale.Z);
+                if (scale != new Vector3D(1.0, 1.0, 1.0))
+                    model.Scale = new Scale(scale.X, scale.Y, scale.Z);
                 
-                // The m_roll heading correction is applied only in this branch, i.e. only when
+                // The headingCorrection is applied only in this branch, i.e. only when
                 // RandomizeOrientation returned a nonzero vector.
-                if (m_orient != new Vector3D(0.0, 0.0, 0.0))
+                if (orient != new Vector3D(0.0, 0.0, 0.0))
                 {
                     model.Orientation = new Orientation();
                     // Tilt and roll take the degree values from RandomizeOrientation. Heading adds
-                    // m_roll converted from radians to degrees, so 0.015 rad becomes about 0.86.
-                    model.Orientation.Tilt = (m_orient.X);
-                    model.Orientation.Roll = (m_orient.Y);
-                    model.Orientation.Heading = (m_orient.Z + m_roll/Math.PI  * 180.0);
+                    // headingCorrection converted from radians to degrees, so 0.015 rad becomes
+                    // about 0.86.
+                    model.Orientation.Tilt = (orient.X);
+                    model.Orientation.Roll = (orient.Y);
+                    model.Orientation.Heading = (orient.Z + headingCorrection/Math.PI  * 180.0);
                 }
 
                 // Clamped models ignore the origin altitude; absolute mode uses the Z that the
