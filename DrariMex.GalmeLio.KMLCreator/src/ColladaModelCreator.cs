@@ -246,7 +246,7 @@ namespace DrariMex.GalmeLio.KMLCreator
                                            bool            addWatermark)
         {
             List<Model> ret = new List<Model>(maxSplitModels);
-            List<System.Drawing.Image> txtrs = new List<System.Drawing.Image>();
+            List<System.Drawing.Image> textures = new List<System.Drawing.Image>();
 
             // initailize split models
             for (int i = 0; i < maxSplitModels; ++i)
@@ -263,21 +263,21 @@ namespace DrariMex.GalmeLio.KMLCreator
                 // Textures are collected per mesh without deduplication, so an image used by two
                 // meshes is listed and watermarked twice.
                 if (mesh.TextureImage != null)
-                    txtrs.Add(mesh.TextureImage);
+                    textures.Add(mesh.TextureImage);
                 ret[i % maxSplitModels].Meshes.Add(mesh);
             }
 
             // add watermark
             if (addWatermark && context.WatermarkImage != null)
             {
-                foreach (System.Drawing.Image i in txtrs)
+                foreach (System.Drawing.Image texture in textures)
                 {
                     // The lock serializes use of the shared watermark image. The call's result is
                     // not used, so its effect lands on the texture images themselves, which the
                     // input model shares.
                     lock (context.WatermarkImage)
                     {
-                        ImageUtils.ApplyWatermarkImage(i, context.WatermarkImage, true);
+                        ImageUtils.ApplyWatermarkImage(texture, context.WatermarkImage, true);
                     }
                 }
             }
@@ -355,17 +355,17 @@ namespace DrariMex.GalmeLio.KMLCreator
             double pitch = 2.0 * Math.PI * pRand;
             double yaw = 2.0 * Math.PI * yRand;
 
-            double cy = Math.Sin(yaw);
-            double cp = Math.Cos(yaw);
-            double cr = Math.Sin(pitch);
-            double ck = Math.Cos(pitch);
-            double ct = Math.Sin(roll);
-            double ca = Math.Cos(roll);
+            double sinYaw = Math.Sin(yaw);
+            double cosYaw = Math.Cos(yaw);
+            double sinPitch = Math.Sin(pitch);
+            double cosPitch = Math.Cos(pitch);
+            double sinRoll = Math.Sin(roll);
+            double cosRoll = Math.Cos(roll);
 
             Vector3D[] mRot = new Vector3D[3];
-            mRot[0] = new Vector3D(cp*ck, cp*cr*ct - cy*ca, cp*cr*ca + cy*ct);
-            mRot[1] = new Vector3D(cy*ck, cy*cr*ct + cp*ca, cy*cr*ca - cp*ct);
-            mRot[2] = new Vector3D(-cr, ck*ct, ck*ca);
+            mRot[0] = new Vector3D(cosYaw*cosPitch, cosYaw*sinPitch*sinRoll - sinYaw*cosRoll, cosYaw*sinPitch*cosRoll + sinYaw*sinRoll);
+            mRot[1] = new Vector3D(sinYaw*cosPitch, sinYaw*sinPitch*sinRoll + cosYaw*cosRoll, sinYaw*sinPitch*cosRoll - cosYaw*sinRoll);
+            mRot[2] = new Vector3D(-sinPitch, cosPitch*sinRoll, cosPitch*cosRoll);
 
             foreach (Mesh m in cModel.Meshes)
             {
@@ -422,12 +422,12 @@ namespace DrariMex.GalmeLio.KMLCreator
 
             mesh.ConvertToNonIndexed();
 
-            Coordinates[] cs = new Coordinates[8];
+            Coordinates[] corners = new Coordinates[8];
             for (int i = 0; i < 8; ++i)
             {
                 // Corner index bits choose max over min: bit 0 for X, bit 1 for Y, bit 2 for Z, so
                 // 5 is (maxX, minY, maxZ).
-                cs[i] = new Coordinates(
+                corners[i] = new Coordinates(
                             (i & 1) != 0 ? bbox.Maximum.X : bbox.Minimum.X,
                             (i & 2) != 0 ? bbox.Maximum.Y : bbox.Minimum.Y,
                             (i & 4) != 0 ? bbox.Maximum.Z : bbox.Minimum.Z);
@@ -435,9 +435,9 @@ namespace DrariMex.GalmeLio.KMLCreator
 
             for (int i = 0; i < 7; ++i)
             {
-                mesh.Vertices.Add(cs[i+0]);
-                mesh.Vertices.Add(cs[i+1]);
-                mesh.Vertices.Add(cs[i+0]);
+                mesh.Vertices.Add(corners[i+0]);
+                mesh.Vertices.Add(corners[i+1]);
+                mesh.Vertices.Add(corners[i+0]);
             }
 
             // Normal, texture-coordinate and colour lists that are in use are padded to the new
