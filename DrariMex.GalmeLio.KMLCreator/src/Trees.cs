@@ -591,18 +591,18 @@ namespace DrariMex.GalmeLio.KMLCreator
 
 			// now create the tiles
 			KML.NetworkLink[] links = ColladaModelCreator.Create(context, mod,
-				1, /* scale */
-				new Vector3D(MaxTileSize, MaxTileSize, 0), /* max tile size */
-				wgs84Transform, /* trans */
-				false, /* useDummy */
-				(int) MinLodPixelsPerTile, /* minLodPixelsPerTile */
-				true, /* usePowerOfTwo */
-				0, /* mipMapToSize */
-				0, /* mipMapToNumPixels */
-				true, /* pixelScaleMode */
-				false, /* attributeFormatting */
-				false, /* generateAttributedPOIs */
-				true /*applyLighting*/
+				1, /* maxSplitModels */
+				new Vector3D(MaxTileSize, MaxTileSize, 0), /* minBBoxSize */
+				wgs84Transform, /* wgs84Transform */
+				false, /* dropOnTerrain */
+				(int) MinLodPixelsPerTile, /* minLodPixels */
+				true, /* obfuscate */
+				0, /* bboxVariancePercent */
+				0, /* anchorPointVarianceM */
+				true, /* addBBoxWatermark */
+				false, /* generateNormals */
+				false, /* addWatermark */
+				true /*backFaceCulling*/
 			);
 			// add all links to the tile folder
 			foreach (KML.NetworkLink link in links)
