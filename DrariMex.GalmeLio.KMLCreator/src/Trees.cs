@@ -297,9 +297,9 @@ namespace DrariMex.GalmeLio.KMLCreator
 					if (!System.IO.File.Exists(dummyImageFile))
 					{
 						// load from internal resources
-						System.Reflection.Assembly thisExe;
-						thisExe = System.Reflection.Assembly.GetExecutingAssembly();
-						string[] resStreams = thisExe.GetManifestResourceNames();
+						System.Reflection.Assembly thisAssembly;
+						thisAssembly = System.Reflection.Assembly.GetExecutingAssembly();
+						string[] resStreams = thisAssembly.GetManifestResourceNames();
 						System.Drawing.Image image = null;
 						// Loop through all of the resources in the executing assembly.
 						foreach (string strResName in resStreams)
@@ -307,7 +307,7 @@ namespace DrariMex.GalmeLio.KMLCreator
 							// Only this exact manifest resource name is accepted.
 							if (strResName.Equals("GalmeLioKMLCreator.treePOI.png"))
 							{
-								System.IO.Stream file = thisExe.GetManifestResourceStream(strResName);
+								System.IO.Stream file = thisAssembly.GetManifestResourceStream(strResName);
 								image = System.Drawing.Image.FromStream(file);
 								break;
 							}
@@ -422,7 +422,7 @@ namespace DrariMex.GalmeLio.KMLCreator
 			// create the trees
 			if (createPOIs)
 			{
-				string origFolderName = FormatName;
+				string origFormatName = FormatName;
 				FormatName = "Trees";
 				try
 				{
@@ -430,7 +430,7 @@ namespace DrariMex.GalmeLio.KMLCreator
 				}
 				finally
 				{
-					FormatName = origFolderName;
+					FormatName = origFormatName;
 				}
 			}
 			else
