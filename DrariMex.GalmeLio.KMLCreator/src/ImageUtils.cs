@@ -79,27 +79,27 @@ namespace DrariMex.GalmeLio.KMLCreator
 			// Conversion to b&w image.
 			try {
 				unsafe {
-					byte* blackAndWhitePath = (byte*)blackAndWhiteBitmapData.Scan0.ToPointer();
-					byte* rgbPath = (byte*)rgbImageBitmapData.Scan0.ToPointer();
+					byte* blackAndWhitePtr = (byte*)blackAndWhiteBitmapData.Scan0.ToPointer();
+					byte* rgbPtr = (byte*)rgbImageBitmapData.Scan0.ToPointer();
 
-					// c walks rows and r walks pixels within a row; each row starts at c times
+					// y walks rows and x walks pixels within a row; each row starts at y times
 					// that buffer's own Stride, and both bitmaps have the same size, so one pair
 					// of bounds serves both.
-					for (int c = 0; c < blackAndWhiteBitmapData.Height; ++c) {
-						for (int r = 0; r < blackAndWhiteBitmapData.Width; ++r) {
-							byte blue = rgbPath[r * 4 + 2 + c * rgbImageBitmapData.Stride];
-							byte green = rgbPath[r * 4 + 1 + c * rgbImageBitmapData.Stride];
-							byte red = rgbPath[r * 4 + c * rgbImageBitmapData.Stride];
+					for (int y = 0; y < blackAndWhiteBitmapData.Height; ++y) {
+						for (int x = 0; x < blackAndWhiteBitmapData.Width; ++x) {
+							byte red = rgbPtr[x * 4 + 2 + y * rgbImageBitmapData.Stride];
+							byte green = rgbPtr[x * 4 + 1 + y * rgbImageBitmapData.Stride];
+							byte blue = rgbPtr[x * 4 + y * rgbImageBitmapData.Stride];
 
 							// The weights sum to 1.0, so the result stays within 0..255, and the
 							// cast truncates. Example: bytes 100, 200 and 50 at offsets 0, 1 and 2
 							// give 50*0.3 + 200*0.55 + 100*0.15 = 140.
-							byte newGrayValue = (byte)(blue * 0.3f + green * 0.55f + red * 0.15f);
-							blackAndWhitePath[r * 4 + 2 + c * blackAndWhiteBitmapData.Stride] = newGrayValue;
-							blackAndWhitePath[r * 4 + 1 + c * blackAndWhiteBitmapData.Stride] = newGrayValue;
+							byte newGrayValue = (byte)(red * 0.3f + green * 0.55f + blue * 0.15f);
+							blackAndWhitePtr[x * 4 + 2 + y * blackAndWhiteBitmapData.Stride] = newGrayValue;
+							blackAndWhitePtr[x * 4 + 1 + y * blackAndWhiteBitmapData.Stride] = newGrayValue;
 							// The fourth byte of each output pixel is never written, since
 							// Format32bppRgb ignores it.
-							blackAndWhitePath[r * 4 + c * blackAndWhiteBitmapData.Stride] = newGrayValue;
+							blackAndWhitePtr[x * 4 + y * blackAndWhiteBitmapData.Stride] = newGrayValue;
 						}
 					}
 				}
@@ -202,25 +202,25 @@ namespace DrariMex.GalmeLio.KMLCreator
 				byte* watermarkPtr = (byte*)watermarkImageBitmapData.Scan0.ToPointer();
 				byte* origImagePtr = (byte*)origImageBitmapData.Scan0.ToPointer();
 
-				for (int c = 0; c < watermarkImageBitmapData.Height; ++c) {
-					for (int r = 0; r < watermarkImageBitmapData.Width; ++r) {
-						byte blue = origImagePtr[r * 4 + 2 + c * origImageBitmapData.Stride];
-						byte green = origImagePtr[r * 4 + 1 + c * origImageBitmapData.Stride];
-						byte red = origImagePtr[r * 4 + c * origImageBitmapData.Stride];
-						byte alpha = origImagePtr[r * 4 + 3 + c * origImageBitmapData.Stride];
+				for (int y = 0; y < watermarkImageBitmapData.Height; ++y) {
+					for (int x = 0; x < watermarkImageBitmapData.Width; ++x) {
+						byte red = origImagePtr[x * 4 + 2 + y * origImageBitmapData.Stride];
+						byte green = origImagePtr[x * 4 + 1 + y * origImageBitmapData.Stride];
+						byte blue = origImagePtr[x * 4 + y * origImageBitmapData.Stride];
+						byte alpha = origImagePtr[x * 4 + 3 + y * origImageBitmapData.Stride];
 						// When the source has no alpha, every pixel counts as fully opaque.
 						if (!hasAlphaChannel) {
 							alpha = 255;
 						}
 
 						// Copy the color and scale the alpha value by the visibility factor.
-						watermarkPtr[r * 4 + 2 + c * watermarkImageBitmapData.Stride] = blue;
-						watermarkPtr[r * 4 + 1 + c * watermarkImageBitmapData.Stride] = green;
-						watermarkPtr[r * 4 + c * watermarkImageBitmapData.Stride] = red;
+						watermarkPtr[x * 4 + 2 + y * watermarkImageBitmapData.Stride] = red;
+						watermarkPtr[x * 4 + 1 + y * watermarkImageBitmapData.Stride] = green;
+						watermarkPtr[x * 4 + y * watermarkImageBitmapData.Stride] = blue;
 						// The colour bytes keep their offsets, and only alpha is scaled and
 						// truncated. Example: alpha 255 with factor 0.4 becomes 102. A factor
 						// between 0 and 1 keeps the product within byte range.
-						watermarkPtr[r * 4 + 3 + c * watermarkImageBitmapData.Stride] = (byte)(alpha * visibilityFactor);
+						watermarkPtr[x * 4 + 3 + y * watermarkImageBitmapData.Stride] = (byte)(alpha * visibilityFactor);
 					}
 				}
 			} finally {
