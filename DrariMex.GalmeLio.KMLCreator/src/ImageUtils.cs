@@ -138,7 +138,7 @@ namespace DrariMex.GalmeLio.KMLCreator
 				graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
 				
 				// Fill with given color.
-				System.Drawing.Color textureColor = System.Drawing.Color.FromArgb((int)color.Alpha, (int)color.Red, (int)color.Green, (int)color.Blue);
+				System.Drawing.Color textureColor = System.Drawing.Color.FromArgb(color.Alpha, color.Red, color.Green, color.Blue);
 				using (Brush transparentBrush = new SolidBrush(textureColor)) {
 					// The result stays Format32bppArgb, so a colour with alpha below 255 leaves
 					// those pixels translucent.

@@ -398,8 +398,8 @@ namespace DrariMex.GalmeLio.KMLCreator
 		private KML.Placemark CreateNode(CreationContext context, IFeature feature)
 		{
 			// Evaluate style attributes
-			Core.Color lineColor = feature.Attributes.FormatAsColor(FormatLineColor, new Core.Color((byte)128));
-			Core.Color fillColor = feature.Attributes.FormatAsColor(FormatFillColor, new Core.Color((byte)255));
+			Core.Color lineColor = feature.Attributes.FormatAsColor(FormatLineColor, new Core.Color(128));
+			Core.Color fillColor = feature.Attributes.FormatAsColor(FormatFillColor, new Core.Color(255));
 			double lineWidth = feature.Attributes.FormatAsDouble(FormatLineWidth, 2.0);
 
 			// Create style for the lines
