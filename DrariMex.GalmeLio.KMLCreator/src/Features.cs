@@ -570,19 +570,18 @@ namespace DrariMex.GalmeLio.KMLCreator
         }
 
         /// <summary>
-        /// FormatableType must name a public string property of the runtime type, because the value
+        /// propertyName must name a public string property of the runtime type, because the value
         /// is fetched by reflection and cast to String. Only templates are checked, and a literal
         /// string is always valid.
         /// </summary>
-        protected bool validateFormatableString(CreationContext context, ILayer layer, String FormatableType )
+        protected bool validateFormatableString(CreationContext context, ILayer layer, String propertyName )
         {
             bool valid = true;
-            String property = FormatableType;
-            String formatable = (String)GetType().GetProperty(property).GetValue(this, null);
+            String formatable = (String)GetType().GetProperty(propertyName).GetValue(this, null);
 
             if (DrariMex.GalmeLio.Data.Attributes.IsFormatableAttribute(formatable))
             {
-                valid = validateFormatableValues(context, layer, formatable, FormatableType);
+                valid = validateFormatableValues(context, layer, formatable, propertyName);
             }
             return valid;
         }
@@ -592,22 +591,21 @@ namespace DrariMex.GalmeLio.KMLCreator
         /// is converted with a fallback color, and success is read from Formater.FormatSuccess
         /// right after the conversion. The converted value itself is not used.
         /// </summary>
-        protected bool validateFormatableColor(CreationContext context, ILayer layer, String FormatableType)
+        protected bool validateFormatableColor(CreationContext context, ILayer layer, String propertyName)
         {
             bool valid = true;
-            String property = FormatableType;
-            String formatable = (String)GetType().GetProperty(property).GetValue(this, null);
+            String formatable = (String)GetType().GetProperty(propertyName).GetValue(this, null);
 
             if (DrariMex.GalmeLio.Data.Attributes.IsFormatableAttribute(formatable))
             {
-                valid = validateFormatableValues(context, layer, formatable, FormatableType);
+                valid = validateFormatableValues(context, layer, formatable, propertyName);
             }
             else if (!String.IsNullOrEmpty(formatable))
             {
                 DrariMex.GalmeLio.Core.Color outColor = Formater.AsColor(formatable, new DrariMex.GalmeLio.Core.Color(255, 255, 255, 255));
                 if (!Formater.FormatSuccess)
                 {
-                    context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid color. Default value will be used.", FormatableType, formatable);
+                    context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid color. Default value will be used.", propertyName, formatable);
                     valid = false;
                 }
             }
@@ -619,18 +617,17 @@ namespace DrariMex.GalmeLio.KMLCreator
         /// Same literal color check as validateFormatableColor, but without template support, for
         /// properties that only take a fixed color. Null or empty is valid.
         /// </summary>
-        protected bool validateColor(CreationContext context, ILayer layer, String stringType)
+        protected bool validateColor(CreationContext context, ILayer layer, String propertyName)
         {
             bool valid = true;
-            String property = stringType;
-            String color = (String)GetType().GetProperty(property).GetValue(this, null);
+            String color = (String)GetType().GetProperty(propertyName).GetValue(this, null);
 
             if (!String.IsNullOrEmpty(color))
             {
                 DrariMex.GalmeLio.Core.Color outColor = Formater.AsColor(color, new DrariMex.GalmeLio.Core.Color(255, 255, 255, 255));
                 if (!Formater.FormatSuccess)
                 {
-                    context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid color. Default value will be used.", stringType, color);
+                    context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid color. Default value will be used.", propertyName, color);
                     valid = false;
                 }
             }
@@ -642,22 +639,21 @@ namespace DrariMex.GalmeLio.KMLCreator
         /// A literal must convert with Formater.AsBool. The result and the fallback are discarded,
         /// and only FormatSuccess is checked.
         /// </summary>
-        protected bool validateFormatableBool(CreationContext context, ILayer layer, String FormatableType)
+        protected bool validateFormatableBool(CreationContext context, ILayer layer, String propertyName)
         {
             bool valid = true;
-            String property = FormatableType;
-            String formatable = (String)GetType().GetProperty(property).GetValue(this, null);
+            String formatable = (String)GetType().GetProperty(propertyName).GetValue(this, null);
 
             if (DrariMex.GalmeLio.Data.Attributes.IsFormatableAttribute(formatable))
             {
-                valid = validateFormatableValues(context, layer, formatable, FormatableType);
+                valid = validateFormatableValues(context, layer, formatable, propertyName);
             }
             else if (!String.IsNullOrEmpty(formatable))
             {
                 Formater.AsBool(formatable, false);
                 if (!Formater.FormatSuccess)
                 {
-                    context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid boolean. Default value will be used.", FormatableType, formatable);
+                    context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid boolean. Default value will be used.", propertyName, formatable);
                     valid = false;
                 }
             }
@@ -668,22 +664,21 @@ namespace DrariMex.GalmeLio.KMLCreator
         /// <summary>
         /// As with booleans, only parse success counts. The fallback 2.0 is never used as a result.
         /// </summary>
-        protected bool validateFormatableDouble(CreationContext context, ILayer layer, String FormatableType)
+        protected bool validateFormatableDouble(CreationContext context, ILayer layer, String propertyName)
         {
             bool valid = true;
-            String property = FormatableType;
-            String formatable = (String)GetType().GetProperty(property).GetValue(this, null);
+            String formatable = (String)GetType().GetProperty(propertyName).GetValue(this, null);
 
             if (DrariMex.GalmeLio.Data.Attributes.IsFormatableAttribute(formatable))
             {
-                valid = validateFormatableValues(context, layer, formatable, FormatableType);
+                valid = validateFormatableValues(context, layer, formatable, propertyName);
             }
             else if (!String.IsNullOrEmpty(formatable))
             {
                 Formater.AsDouble(formatable, 2.0);
                 if (!Formater.FormatSuccess)
                 {
-                    context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid double. Default value will be used.", FormatableType, formatable);
+                    context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid double. Default value will be used.", propertyName, formatable);
                     valid = false;
                 }
             }
@@ -695,32 +690,31 @@ namespace DrariMex.GalmeLio.KMLCreator
         /// Success is checked first, then the sign. With zeroIncluded true, "0" passes and "-1"
         /// fails. With it false, both "0" and "-1" fail.
         /// </summary>
-        protected bool validateFormatablePositiveDouble( CreationContext context, ILayer layer, String FormatableType, bool zeroIncluded ) 
+        protected bool validateFormatablePositiveDouble( CreationContext context, ILayer layer, String propertyName, bool zeroIncluded ) 
         {
             bool valid = true; 
-            String property = FormatableType;
-            String formatable = (String)GetType().GetProperty(property).GetValue(this, null);
+            String formatable = (String)GetType().GetProperty(propertyName).GetValue(this, null);
 
             if (DrariMex.GalmeLio.Data.Attributes.IsFormatableAttribute(formatable))
             {
-                valid = validateFormatableValues(context, layer, formatable, FormatableType);
+                valid = validateFormatableValues(context, layer, formatable, propertyName);
             }
             else if (!String.IsNullOrEmpty(formatable))
             {
                 double doubleValue = Formater.AsDouble(formatable, 2.0);
                 if (!Formater.FormatSuccess)
                 {
-                    context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid double. Default value will be used.", FormatableType, formatable);
+                    context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid double. Default value will be used.", propertyName, formatable);
                     valid = false;
                 }
                 else if ( zeroIncluded && doubleValue < 0.0)
                 {
-                    context.Log(MSGTYPE.WARNING, "{0} contains negative value {1}. Default value will be used.", FormatableType, formatable);
+                    context.Log(MSGTYPE.WARNING, "{0} contains negative value {1}. Default value will be used.", propertyName, formatable);
                     valid = false;
                 }
                 else if ( !zeroIncluded && doubleValue <= 0.0)
                 {
-                    context.Log(MSGTYPE.WARNING, "{0} is 0 or contains negative value {1}. Default value will be used.", FormatableType, formatable);
+                    context.Log(MSGTYPE.WARNING, "{0} is 0 or contains negative value {1}. Default value will be used.", propertyName, formatable);
                     valid = false;
                 }
             }
@@ -731,36 +725,35 @@ namespace DrariMex.GalmeLio.KMLCreator
         /// <summary>
         /// Zero is allowed by default.
         /// </summary>
-        protected bool validateFormatablePositiveDouble(CreationContext context, ILayer layer, String FormatableType) 
+        protected bool validateFormatablePositiveDouble(CreationContext context, ILayer layer, String propertyName) 
         {
-            return validateFormatablePositiveDouble(context, layer, FormatableType, true);
+            return validateFormatablePositiveDouble(context, layer, propertyName, true);
         }
 
         /// <summary>
         /// Both bounds are inclusive. For example, with min 0 and max 1, "1" passes and "1.5" logs
         /// an out-of-range warning.
         /// </summary>
-        protected bool validateFormatableDoubleInRange(CreationContext context, ILayer layer, String FormatableType, double min, double max)
+        protected bool validateFormatableDoubleInRange(CreationContext context, ILayer layer, String propertyName, double min, double max)
         {
             bool valid = true;
-            String property = FormatableType;
-            String formatable = (String)GetType().GetProperty(property).GetValue(this, null);
+            String formatable = (String)GetType().GetProperty(propertyName).GetValue(this, null);
 
             if (DrariMex.GalmeLio.Data.Attributes.IsFormatableAttribute(formatable))
             {
-                valid = validateFormatableValues(context, layer, formatable, FormatableType);
+                valid = validateFormatableValues(context, layer, formatable, propertyName);
             }
             else if (!String.IsNullOrEmpty(formatable))
             {
                 double doubleValue = Formater.AsDouble(formatable, 2.0);
                 if (!Formater.FormatSuccess)
                 {
-                    context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid double. Default value will be used.", FormatableType, formatable);
+                    context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid double. Default value will be used.", propertyName, formatable);
                     valid = false;
                 }
                 else if (doubleValue < min || doubleValue > max)
                 {
-                    context.Log(MSGTYPE.WARNING, "{0} value {1} out of range [{2} .. {3}]. Default value will be used.", FormatableType, formatable, min, max);
+                    context.Log(MSGTYPE.WARNING, "{0} value {1} out of range [{2} .. {3}]. Default value will be used.", propertyName, formatable, min, max);
                     valid = false;
                 }
             }
@@ -771,14 +764,13 @@ namespace DrariMex.GalmeLio.KMLCreator
         /// Reads a plain double property, not a template. The cast requires the property to be of
         /// type double. Zero passes and only negative values warn.
         /// </summary>
-        protected bool validatePositiveDouble(CreationContext context, ILayer layer, String DoubleType) 
+        protected bool validatePositiveDouble(CreationContext context, ILayer layer, String propertyName) 
         {
             bool valid = true;
-            String property = DoubleType;
-            double value = (double)GetType().GetProperty(property).GetValue(this, null);
+            double value = (double)GetType().GetProperty(propertyName).GetValue(this, null);
             if (value < 0.0)
             {
-                context.Log(MSGTYPE.WARNING, "{0} contains negative value {1}. Default value will be used.", DoubleType, value);
+                context.Log(MSGTYPE.WARNING, "{0} contains negative value {1}. Default value will be used.", propertyName, value);
                 valid = false;
             }
             return valid;
@@ -788,27 +780,26 @@ namespace DrariMex.GalmeLio.KMLCreator
         /// A literal must convert with Formater.AsUInt. Zero is rejected only when zeroIncluded is
         /// false.
         /// </summary>
-        protected bool validateFormatableUInt(CreationContext context, ILayer layer, String FormatableType, bool zeroIncluded)
+        protected bool validateFormatableUInt(CreationContext context, ILayer layer, String propertyName, bool zeroIncluded)
         {            
             bool valid = true;
-            String property = FormatableType;
-            String formatable = (String)GetType().GetProperty(property).GetValue(this, null);
+            String formatable = (String)GetType().GetProperty(propertyName).GetValue(this, null);
 
             if (DrariMex.GalmeLio.Data.Attributes.IsFormatableAttribute(formatable))
             {
-                valid = validateFormatableValues(context, layer, formatable, FormatableType);
+                valid = validateFormatableValues(context, layer, formatable, propertyName);
             }
             else if (!String.IsNullOrEmpty(formatable))
             {
                 uint uintValue = Formater.AsUInt(formatable, 1);
                 if (!Formater.FormatSuccess)
                 {
-                    context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid unsigned int. Default value will be used.", FormatableType, formatable);
+                    context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid unsigned int. Default value will be used.", propertyName, formatable);
                     valid = false;
                 }
                 else if (!zeroIncluded && uintValue == 0)
                 {
-                    context.Log(MSGTYPE.WARNING, "0 is not allowed for {0}. Default value will be used.", FormatableType);
+                    context.Log(MSGTYPE.WARNING, "0 is not allowed for {0}. Default value will be used.", propertyName);
                     valid = false;
                 }
             }
@@ -819,9 +810,9 @@ namespace DrariMex.GalmeLio.KMLCreator
         /// <summary>
         /// Zero is allowed by default.
         /// </summary>
-        protected bool validateFormatableUInt(CreationContext context, ILayer layer, String FormatableType)
+        protected bool validateFormatableUInt(CreationContext context, ILayer layer, String propertyName)
         {
-            return validateFormatableUInt(context, layer, FormatableType, true);
+            return validateFormatableUInt(context, layer, propertyName, true);
         }
 
         /// <summary>
@@ -829,15 +820,14 @@ namespace DrariMex.GalmeLio.KMLCreator
         /// For example, "2010-05-03T14:30:00" matches the first, "2010-05-03" matches the second,
         /// and "03.05.2010" matches neither.
         /// </summary>
-        protected bool validateFormatableTime(CreationContext context, ILayer layer, String FormatableType)
+        protected bool validateFormatableTime(CreationContext context, ILayer layer, String propertyName)
         {
             bool valid = true;
-            String property = FormatableType;
-            String formatable = (String)GetType().GetProperty(property).GetValue(this, null);
+            String formatable = (String)GetType().GetProperty(propertyName).GetValue(this, null);
 
             if (DrariMex.GalmeLio.Data.Attributes.IsFormatableAttribute(formatable))
             {
-                valid = validateFormatableValues(context, layer, formatable, FormatableType);
+                valid = validateFormatableValues(context, layer, formatable, propertyName);
             }
             else if (!String.IsNullOrEmpty(formatable))
             {
@@ -881,7 +871,7 @@ namespace DrariMex.GalmeLio.KMLCreator
             // Logged both for literals matching neither pattern and for templates that
             // validateFormatableValues rejected.
             if (!valid)
-                context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid DateTime. Just yyyy-MM-dd and yyyy-MM-ddThh:mm:ss are supported", FormatableType, formatable);
+                context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid DateTime. Just yyyy-MM-dd and yyyy-MM-ddThh:mm:ss are supported", propertyName, formatable);
 
             return valid;
         }
