@@ -290,7 +290,7 @@ namespace DrariMex.GalmeLio.KMLCreator
                                         // For example, with 2 names already present and 3 new
                                         // matches, it resizes to 5 and copies into indexes 2 to 4.
                                         Array.Resize(ref files, files.Length + curFiles.Length);
-                                        Array.Copy((string[])curFiles.Clone(), 0, files, files.Length - curFiles.Length, curFiles.Length);
+                                        Array.Copy(curFiles, 0, files, files.Length - curFiles.Length, curFiles.Length);
                                     }
                                 }
                             }
@@ -602,7 +602,7 @@ namespace DrariMex.GalmeLio.KMLCreator
             }
             else if (!String.IsNullOrEmpty(formatable))
             {
-                DrariMex.GalmeLio.Core.Color outColor = Formater.AsColor(formatable, new DrariMex.GalmeLio.Core.Color(255, 255, 255, 255));
+                Formater.AsColor(formatable, new DrariMex.GalmeLio.Core.Color(255, 255, 255, 255));
                 if (!Formater.FormatSuccess)
                 {
                     context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid color. Default value will be used.", propertyName, formatable);
@@ -624,7 +624,7 @@ namespace DrariMex.GalmeLio.KMLCreator
 
             if (!String.IsNullOrEmpty(color))
             {
-                DrariMex.GalmeLio.Core.Color outColor = Formater.AsColor(color, new DrariMex.GalmeLio.Core.Color(255, 255, 255, 255));
+                Formater.AsColor(color, new DrariMex.GalmeLio.Core.Color(255, 255, 255, 255));
                 if (!Formater.FormatSuccess)
                 {
                     context.Log(MSGTYPE.WARNING, "{0} value {1} is no valid color. Default value will be used.", propertyName, color);
