@@ -463,9 +463,9 @@ namespace DrariMex.GalmeLio.KMLCreator {
             nsmgr.AddNamespace("kml", "http://earth.google.com/kml/2.1");
             // Returns the text of the first kml:name element directly under a child of the root
             // kml element, or null when none is found.
-            XmlElement root = ((XmlElement)doc.SelectSingleNode("kml:kml/child::*/kml:name", nsmgr));
-            if (root != null) {
-                return root.InnerText;
+            XmlElement nameElement = ((XmlElement)doc.SelectSingleNode("kml:kml/child::*/kml:name", nsmgr));
+            if (nameElement != null) {
+                return nameElement.InnerText;
             }
             return null;
         
@@ -476,12 +476,12 @@ namespace DrariMex.GalmeLio.KMLCreator {
         /// other entries are read past and not written.
         /// </summary>
         private void DecompressKMZFile(string FileName, string OutputDir) {
-            FileStream streamK = new FileStream(FileName, FileMode.Open);
-            ZipInputStream zip_stream = new ZipInputStream(streamK);
+            FileStream file_stream = new FileStream(FileName, FileMode.Open);
+            ZipInputStream zip_stream = new ZipInputStream(file_stream);
             ZipEntry new_entry = null;
             byte[] data = new byte[4096 + 1];
             int size = 0;
-            FileStream output_streamK = null;
+            FileStream output_stream = null;
             string kmlDir = null;
             string kmlName = null;
             string kmlPath = null;
@@ -507,20 +507,20 @@ namespace DrariMex.GalmeLio.KMLCreator {
                         kmlDir = "";
                     }
                     kmlPath = OutputDir + "\\" + kmlDir + kmlName;
-                    output_streamK = new FileStream(kmlPath, FileMode.Create);
+                    output_stream = new FileStream(kmlPath, FileMode.Create);
 
                     // Copies the current entry in 4097-byte chunks until Read returns 0; the last
                     // Write then writes zero bytes.
                     do {
                         size = zip_stream.Read(data, 0, data.Length);
-                        output_streamK.Write(data, 0, size);
+                        output_stream.Write(data, 0, size);
                     }
                     while (size > 0);
-                    output_streamK.Close();
+                    output_stream.Close();
                 }
             }
             zip_stream.Close();
-            streamK.Close();
+            file_stream.Close();
         }
 
         /// <summary>
