@@ -261,11 +261,11 @@ namespace DrariMex.GalmeLio.KMLCreator
 			}
 
 			// create KML - GroundOverlay
-			Coordinates f = new Coordinates(pmin.Coordinates.X, pmax.Coordinates.Y, 0);
-			Coordinates h = new Coordinates(pmax.Coordinates.X, pmin.Coordinates.Y, 0);
+			Coordinates northWest = new Coordinates(pmin.Coordinates.X, pmax.Coordinates.Y, 0);
+			Coordinates southEast = new Coordinates(pmax.Coordinates.X, pmin.Coordinates.Y, 0);
 
 			LatLonAltBox box = new LatLonAltBox(
-				new BoundingBox(f, h));
+				new BoundingBox(northWest, southEast));
 
 			Region region = new Region(box);
 			region.Lod = new Lod();
