@@ -92,10 +92,10 @@ namespace DrariMex.GalmeLio.KMLCreator
             }
             else
             {
-                T[] groups = new T[length];
+                T[] group = new T[length];
                 for (int ctr = 0; ctr < length; ctr++)
-                    groups[ctr] = objects[startIndex + ctr].obj;
-                yield return groups;
+                    group[ctr] = objects[startIndex + ctr].obj;
+                yield return group;
             }
         }
     }
