@@ -444,7 +444,7 @@ namespace DrariMex.GalmeLio.KMLCreator
 			DateTime startTime = DateTime.Now;
 
 			// create a name of the log file subdirectory which depends of the start time.
-			string logPath = string.Format("{0:0000}{1:00}{2:00}-{3:00}{4:00}", 
+			string timeStamp = string.Format("{0:0000}{1:00}{2:00}-{3:00}{4:00}", 
 				startTime.Year, startTime.Month, startTime.Day, startTime.Hour, startTime.Minute);
 
 			// Create a new document object
@@ -474,7 +474,7 @@ namespace DrariMex.GalmeLio.KMLCreator
 
 			// All generated files and the log of this run go below this stamped directory, never
 			// directly into OutputDir.
-			string outputDir = this.OutputDir+@"_"+logPath;
+			string outputDir = this.OutputDir+@"_"+timeStamp;
 
 			// write Log o file
 			string logFilenameWithPath=outputDir+@"/_log.txt";
