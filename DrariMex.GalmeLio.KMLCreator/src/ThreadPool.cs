@@ -15,7 +15,7 @@ namespace DrariMex.GalmeLio.KMLCreator
     public class ThreadPool
     {
         public delegate void Work();
-        private long m_runningThreads = 0;
+        private long m_pendingWorkItems = 0;
 
         private bool m_useMultiThreading = true;
 
@@ -35,7 +35,7 @@ namespace DrariMex.GalmeLio.KMLCreator
             {
                 // Incremented before queuing so JoinAll never sees zero while an item is queued
                 // but not yet started.
-                Interlocked.Increment(ref m_runningThreads);
+                Interlocked.Increment(ref m_pendingWorkItems);
                 System.Threading.ThreadPool.QueueUserWorkItem(new WaitCallback(this.DoWork), work);
             }
             else
@@ -51,7 +51,7 @@ namespace DrariMex.GalmeLio.KMLCreator
         public void JoinAll()
         {
             // Polls every 100 ms; returns at once when nothing was queued.
-            while (Interlocked.Read(ref m_runningThreads) > 0)
+            while (Interlocked.Read(ref m_pendingWorkItems) > 0)
             {
                 Thread.Sleep(100);
             }
@@ -70,7 +70,7 @@ namespace DrariMex.GalmeLio.KMLCreator
             finally
             {
                 // In finally so an item that throws still lowers the count and JoinAll can finish.
-                Interlocked.Decrement(ref m_runningThreads);
+                Interlocked.Decrement(ref m_pendingWorkItems);
             }
         }
     }
