@@ -695,7 +695,7 @@ namespace DrariMex.GalmeLio.KMLCreator {
 
         /// <summary>
         /// Create texture coordinates for given ring</summary>
-        /// <param name="ring">Coordinates of a linear ring</param>
+        /// <param name="gPoly">Polygon whose rings get texture coordinates</param>
         /// <returns>Texture coordinates</returns>
         private float[][] CreateTextureCoordinates(IPolygon gPoly, double facadeImageWidth) {
             // Index 0 holds the exterior ring and index i+1 holds interior ring i, matching the
@@ -712,7 +712,7 @@ namespace DrariMex.GalmeLio.KMLCreator {
 
         /// <summary>
         /// Create texture coordinates for given ring</summary>
-        /// <param name="ring">Coordinates of a linear ring</param>
+        /// <param name="vertices">Coordinates of a linear ring</param>
         /// <returns>Texture coordinates</returns>
         private float[] CreateTextureCoordinates(Vector3D[] vertices, double facadeWidth, double maxShrinkFactor) {
             // Produces one horizontal texture coordinate per vertex. Consecutive wall segments are
