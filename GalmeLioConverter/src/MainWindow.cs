@@ -1500,7 +1500,7 @@ namespace GalmeLioConverter
             // Set first node
             if (node.Nodes.Count == 1) { this.treeViewProject.SelectedNode = node.Nodes[0]; return; }            
             
-            // Set predecing node
+            // Set preceding node
             if (position == 0) { this.treeViewProject.SelectedNode = node.Nodes[position]; return; }
             // Example: deleting the set at position 2 from [a, b, c, d] leaves [a, b, d], and
             // Nodes[1] selects b, the node that came before it.
